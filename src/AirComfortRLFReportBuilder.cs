@@ -3,8 +3,6 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using System.Windows.Forms;
-using NorvoLix.Support;
-using NorvoLix.BaseReport;
 
 namespace NorvoLix
 {

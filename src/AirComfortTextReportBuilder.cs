@@ -4,7 +4,6 @@ using System.Xml;
 using System.Xml.Xsl;
 using System.Windows.Forms;
 using System.Reflection;
-using NorvoLix.Support;
 
 
 namespace NorvoLix

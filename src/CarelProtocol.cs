@@ -700,7 +700,7 @@ namespace NorvoLix
                         if (isAck == false)
                         {
                             t = t2 - t1;
-                            if (t.Milliseconds > Timeout && isAck == false)
+                            if (t.TotalMilliseconds > Timeout && isAck == false)
                             {
                                 isAck = true;
                                 rc = enSendRC.SEND_CAR_ERROR13;

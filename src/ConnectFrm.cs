@@ -111,7 +111,7 @@ namespace NorvoLix
 
             // An already opened connection counts as success. The form stays open while
             // download-all, write or logging work is still to come.
-            if ((arg.Result == DeviceProtocol.enRC.OK) || (arg.Result == DeviceProtocol.enRC.HAL_CONNECTION_ALREADY_OPENED))
+            if ((arg.Result == DeviceProtocol.enRC.HAL_CONNECTION_ESTABLISHED) || (arg.Result == DeviceProtocol.enRC.HAL_CONNECTION_ALREADY_OPENED))
             {
                 if ((_DownloadAll == false) &&
                     (_Write == false) &&
@@ -220,7 +220,7 @@ namespace NorvoLix
             }
 
             // Success leaves the form open for a later result or Completed to close it.
-            if (arg.Result != DeviceProtocol.enDownloadRuntimeRC.OK)
+            if (arg.Result != DeviceProtocol.enDownloadRuntimeRC.HAL_OK)
             {
                 ShutDown();
             }

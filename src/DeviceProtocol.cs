@@ -342,14 +342,14 @@ namespace NorvoLix
             byte[] Answer = null;
             // Succeeds only when the send succeeds and the first reply byte is ACK.
             enSendRC rc = SendCarel(bytesToSend, ref Answer, 1000, 1, 0, false, false);
-            if (rc == enSendRC.SEND_CAR_OK && System.Convert.ToInt32(Answer[0]) == ((int)ASCII_CTRL.ACK))
+            if (rc == enSendRC.SEND_CAR_OK && System.Convert.ToInt32(Answer[0]) == ((int)C_ACK))
                 return true;
             else
                 return false;
         }
         private bool SendAckCommand()
         {
-            byte[] bytesToSend = { (int)ASCII_CTRL.ACK };
+            byte[] bytesToSend = { (int)C_ACK };
             byte[] answer = null;
             // A timeout of 0 means this send does not wait for a reply.
             return (enSendRC.SEND_CAR_OK == SendCarel(bytesToSend, ref answer, 0, 0, 0, false, false));
@@ -359,7 +359,7 @@ namespace NorvoLix
             byte[] bytesToSend = { 0x02, 0x31, 0x50, 0x34, 0x35, 0x34, 0x3E, 0x34, 0x34, 0x03 };
             byte[] Answer = null;
             enSendRC rc = SendCarel(bytesToSend, ref Answer, 1000, 1, 0, false, false);
-            if (rc == enSendRC.SEND_CAR_OK && System.Convert.ToInt32(Answer[0]) == ((int)ASCII_CTRL.ACK))
+            if (rc == enSendRC.SEND_CAR_OK && System.Convert.ToInt32(Answer[0]) == ((int)C_ACK))
                 return true;
 
             return false;
@@ -488,9 +488,9 @@ namespace NorvoLix
         /// </summary>
         private List<uint> CollectDataWindow(int window, enSendProgressType type = enSendProgressType.None, int minProgress = 0, int maxProgress = 100)
         {
-            enWrvalueRC rc = Wrvalue(enVar.TIPO_I, 25, (short)window, 1, 800, 8);
+            enWrvRC rc = Wrvalue(enVar.TIPO_I, 25, (short)window, 1, 800, 8);
 
-            if (rc != enWrvalueRC.WRVALUE_OK_W)
+            if (rc != enWrvRC.SEND_CAR_OK)
                 return null;
 
             // Callers index the returned list by position and treat entry k as register 25 + k.
@@ -530,8 +530,8 @@ namespace NorvoLix
         {
             // Registers 26 and 27 get a value and its bitwise complement (~15420 == -15421). The
             // read-back of window 58 below checks for the same pair.
-            enWrvalueRC rc = Wrvalue(enVar.TIPO_I, 26, 15420, 1, 800, 8);
-            if (rc != enWrvalueRC.WRVALUE_OK_W)
+            enWrvRC rc = Wrvalue(enVar.TIPO_I, 26, 15420, 1, 800, 8);
+            if (rc != enWrvRC.SEND_CAR_OK)
             {
                 CleanUpConnection();
                 if (OnConnectResult != null)
@@ -542,7 +542,7 @@ namespace NorvoLix
             }
 
             rc = Wrvalue(enVar.TIPO_I, 27, -15421, 1, 800, 8);
-            if (rc != enWrvalueRC.WRVALUE_OK_W)
+            if (rc != enWrvRC.SEND_CAR_OK)
             {
                 CleanUpConnection();
                 if (OnConnectResult != null)
@@ -586,7 +586,7 @@ namespace NorvoLix
             if (IsConnected == true) return enRC.HAL_CONNECTION_ALREADY_OPENED;
 
             if (false == IsOpen)
-                if (enSerPortRc.SERPORT_OK != OpenSerPortSlave(port, 4800))
+                if (enOpenRC.OPEN_SER_OK != OpenSerPortSlave(port, 4800))
                     return enRC.HAL_UNABLE_TO_OPEN_SERIAL_PORT;
 
             // connection starting time
@@ -601,7 +601,7 @@ namespace NorvoLix
                 System.DateTime loopTime = System.DateTime.Now;
 
 
-                if (enReceiveRC.RECEIVE_CAR_OK == ReceiveCarel(out answer))
+                if (enRecRC.RECE_OK == ReceiveCarel(out answer))
                 {
                     if (answer[0] == 0x05 && answer[1] == 0x26)
                     {
@@ -1168,10 +1168,10 @@ namespace NorvoLix
             {
                 // Only the low 16 bits are sent. For example, Val 70000 is written as 70000 -
                 // 65536 = 4464.
-                enWrvalueRC rc = Wrvalue(TraslateVarType(entry.Type), entry.Index, (short)(entry.Val & 0xFFFF), 1, 800, 8);
+                enWrvRC rc = Wrvalue(TraslateVarType(entry.Type), entry.Index, (short)(entry.Val & 0xFFFF), 1, 800, 8);
                 // Stops at the first failed write; entries already written stay on the device. The
                 // port is closed, and both an upload failure and a connection error are reported.
-                if (rc != enWrvalueRC.WRVALUE_OK_W)
+                if (rc != enWrvRC.SEND_CAR_OK)
                 {
                     CleanUpConnection();
                     if (OnUploadParametersResult != null)
@@ -1204,7 +1204,7 @@ namespace NorvoLix
         private void ClearHistory(bool deleteStats, bool deleteHist, bool deleteTemps)
         {
 
-            enWrvalueRC rc;
+            enWrvRC rc;
             if (deleteStats)
             {
                 // Each selected group writes a value and its complement (~165 == -166) to a
@@ -1213,7 +1213,7 @@ namespace NorvoLix
                 rc = Wrvalue(enVar.TIPO_I, 26, 165, 1, 800, 8);
                 // Unlike UploadParameters, a failed write here leaves the serial port open. Only
                 // the events report the connection error.
-                if (rc != enWrvalueRC.WRVALUE_OK_W)
+                if (rc != enWrvRC.SEND_CAR_OK)
                 {
                     if (OnCleanHistoryResult != null)
                     {
@@ -1226,7 +1226,7 @@ namespace NorvoLix
                     return;
                 }
                 rc = Wrvalue(enVar.TIPO_I, 27, -166, 1, 800, 8);
-                if (rc != enWrvalueRC.WRVALUE_OK_W)
+                if (rc != enWrvRC.SEND_CAR_OK)
                 {
                     if (OnCleanHistoryResult != null)
                     {
@@ -1243,7 +1243,7 @@ namespace NorvoLix
             if (deleteHist)
             {
                 rc = Wrvalue(enVar.TIPO_I, 28, 85, 1, 800, 8);
-                if (rc != enWrvalueRC.WRVALUE_OK_W)
+                if (rc != enWrvRC.SEND_CAR_OK)
                 {
                     if (OnCleanHistoryResult != null)
                     {
@@ -1256,7 +1256,7 @@ namespace NorvoLix
                     return;
                 }
                 rc = Wrvalue(enVar.TIPO_I, 29, -86, 1, 800, 8);
-                if (rc != enWrvalueRC.WRVALUE_OK_W)
+                if (rc != enWrvRC.SEND_CAR_OK)
                 {
                     if (OnCleanHistoryResult != null)
                     {
@@ -1273,7 +1273,7 @@ namespace NorvoLix
             if (deleteTemps)
             {
                 rc = Wrvalue(enVar.TIPO_I, 30, 170, 1, 800, 8);
-                if (rc != enWrvalueRC.WRVALUE_OK_W)
+                if (rc != enWrvRC.SEND_CAR_OK)
                 {
                     if (OnCleanHistoryResult != null)
                     {
@@ -1286,7 +1286,7 @@ namespace NorvoLix
                     return;
                 }
                 rc = Wrvalue(enVar.TIPO_I, 31, -171, 1, 800, 8);
-                if (rc != enWrvalueRC.WRVALUE_OK_W)
+                if (rc != enWrvRC.SEND_CAR_OK)
                 {
                     if (OnCleanHistoryResult != null)
                     {
@@ -1303,7 +1303,7 @@ namespace NorvoLix
             // Register 25 is the same register CollectDataWindow uses to select a window. Writing
             // 100 here comes after the pairs, and the read-back of 26..33 below depends on it.
             rc = Wrvalue(enVar.TIPO_I, 25, 100, 1, 800, 8);
-            if (rc != enWrvalueRC.WRVALUE_OK_W)
+            if (rc != enWrvRC.SEND_CAR_OK)
             {
                 if (OnCleanHistoryResult != null)
                 {

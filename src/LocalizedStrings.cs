@@ -22,7 +22,7 @@ namespace NorvoLix
                     !string.IsNullOrEmpty(CultureInfo.DefaultThreadCurrentCulture.Name))
                 {
                 // A new ResourceManager is created on every call.
-                var rm = new System.Resources.ResourceManager("NorvoLix.Properties.Resource",
+                var rm = new System.Resources.ResourceManager("NorvoLix.Properties.Resources",
                     Assembly.GetExecutingAssembly());
                     if (rm != null)
                         RePos = rm.GetString(key, CultureInfo.DefaultThreadCurrentCulture);

@@ -417,7 +417,7 @@ namespace NorvoLix
             this.cbAddress.SelectedIndex = 0;
             
             // The map has to be filled before ChangeLanguage and RefreshParameters run. Both look
-            // up every value from A1 up to MaxA, and a missing key throws KeyNotFoundException.
+            // up every value from A1 up to NumOf, and a missing key throws KeyNotFoundException.
             this._SignalligCbs.Add(DeviceInfo.enSignaling.A1, this.cbA1);
             this._SignalligCbs.Add(DeviceInfo.enSignaling.A2, this.cbA2);
             this._SignalligCbs.Add(DeviceInfo.enSignaling.A3, this.cbA3);
@@ -491,7 +491,7 @@ namespace NorvoLix
 
             // Only enabled signalling combos are rebuilt. A disabled combo keeps its designer
             // items.
-            for (DeviceInfo.enSignaling s = DeviceInfo.enSignaling.A1; s < DeviceInfo.enSignaling.MaxA; s++)
+            for (DeviceInfo.enSignaling s = DeviceInfo.enSignaling.A1; s < DeviceInfo.enSignaling.NumOf; s++)
             {
                 if(this._SignalligCbs[s].Enabled)
                 {
@@ -513,7 +513,7 @@ namespace NorvoLix
             // Each item's position equals its enSignalingMode value. RefreshParameters and
             // GetCurrentParametersValues cast directly between the two, so items must stay in enum
             // order with no gaps.
-            for (DeviceInfo.enSignalingMode ss = DeviceInfo.enSignalingMode.DisplayOnly; ss < DeviceInfo.enSignalingMode.MaxSignaling; ss++)
+            for (DeviceInfo.enSignalingMode ss = DeviceInfo.enSignalingMode.DisplayOnly; ss < DeviceInfo.enSignalingMode.NumOf; ss++)
             {
                 // If a translation is missing, the enum name is shown instead, so the list never
                 // has an empty entry.
@@ -529,7 +529,7 @@ namespace NorvoLix
         void ChangeLanguage_InternalFanFeature()
         {
             this.cbInternalFanFeature.Items.Clear();
-            for (DeviceInfo.enInternalFanFeature ss = DeviceInfo.enInternalFanFeature.Standard; ss < DeviceInfo.enInternalFanFeature.MaxInternalFanFeature; ss++)
+            for (DeviceInfo.enInternalFanFeature ss = DeviceInfo.enInternalFanFeature.Standard; ss < DeviceInfo.enInternalFanFeature.NumOf; ss++)
             {
                 String temp = LocalizedStrings.Get("InternalFanFeature." + ss.ToString());
                 if (String.IsNullOrEmpty(temp))
@@ -543,7 +543,7 @@ namespace NorvoLix
         void ChangeLanguage_LanSynchronization()
         {
             this.cbLanSynchronization.Items.Clear();
-            for (DeviceInfo.enLanSynchronization ss = DeviceInfo.enLanSynchronization.Enabled; ss < DeviceInfo.enLanSynchronization.MaxLanSynchronization; ss++)
+            for (DeviceInfo.enLanSynchronization ss = DeviceInfo.enLanSynchronization.Enabled; ss < DeviceInfo.enLanSynchronization.NumOf; ss++)
             {
                 String temp = LocalizedStrings.Get("LanSynchronization." + ss.ToString());
                 if (String.IsNullOrEmpty(temp))
@@ -571,7 +571,7 @@ namespace NorvoLix
                 void ChangeLanguage_StandBy()
         {
             this.cbStandBy.Items.Clear();
-            for (DeviceInfo.enStandBy ss = DeviceInfo.enStandBy.Disabled; ss < DeviceInfo.enStandBy.MaxStandBy; ss++)
+            for (DeviceInfo.enStandBy ss = DeviceInfo.enStandBy.Disabled; ss < DeviceInfo.enStandBy.NumOf; ss++)
             {
                 String temp = LocalizedStrings.Get("StandBy." + ss.ToString());
                 if (String.IsNullOrEmpty(temp))
@@ -602,7 +602,7 @@ namespace NorvoLix
         void ChangeLanguage_AlarmReley()
         {
             this.cbAlarmRelay.Items.Clear();
-            for (StandardComfortInfo.enAlarmRelay ss = StandardComfortInfo.enAlarmRelay.NormallyOn; ss < StandardComfortInfo.enAlarmRelay.MaxAlarmRelay; ss++)
+            for (StandardComfortInfo.enAlarmRelay ss = StandardComfortInfo.enAlarmRelay.NormallyOn; ss < StandardComfortInfo.enAlarmRelay.NumOf; ss++)
             {
                 String temp = LocalizedStrings.Get("AlarmRelay." + ss.ToString());
                 if (String.IsNullOrEmpty(temp))
@@ -616,7 +616,7 @@ namespace NorvoLix
         void ChangeLanguage_Passwords()
         {
             this.cbPasswordOffset.Items.Clear();
-            for (StandardComfortInfo.enPasswordOffset ss = StandardComfortInfo.enPasswordOffset.PO_0; ss < StandardComfortInfo.enPasswordOffset.MaxPasswordOffset; ss++)
+            for (StandardComfortInfo.enPasswordOffset ss = StandardComfortInfo.enPasswordOffset.PO_0; ss < StandardComfortInfo.enPasswordOffset.NumOf; ss++)
             {
                 // The text key uses the numeric offset, not the enum name.
                 String temp = LocalizedStrings.Get("parametersForm_PasswdOffsetItem" + ((int)ss).ToString());
@@ -743,7 +743,7 @@ namespace NorvoLix
                 // address N.
                 this.cbAddress.SelectedIndex = this._CurrentInfo.MsAddress = this._OriginalInfo.MsAddress;
             }
-            for (DeviceInfo.enSignaling s = DeviceInfo.enSignaling.A1; s < DeviceInfo.enSignaling.MaxA; s++)
+            for (DeviceInfo.enSignaling s = DeviceInfo.enSignaling.A1; s < DeviceInfo.enSignaling.NumOf; s++)
             {
                 if (this._CurrentInfo[s] != this._OriginalInfo[s] || force)
                 {
@@ -822,7 +822,7 @@ namespace NorvoLix
                 // be numeric.
                 this._CurrentInfo.MsAddress = Convert.ToInt32(this.cbAddress.Items[this.cbAddress.SelectedIndex]);
             }
-            for (DeviceInfo.enSignaling s = DeviceInfo.enSignaling.A1; s < DeviceInfo.enSignaling.MaxA; s++)
+            for (DeviceInfo.enSignaling s = DeviceInfo.enSignaling.A1; s < DeviceInfo.enSignaling.NumOf; s++)
             {
                 // Combos that are disabled or have no selection leave the working value as it came
                 // from the device.
