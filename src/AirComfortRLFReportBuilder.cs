@@ -220,11 +220,10 @@ namespace NorvoLix
             // The log is rebuilt only with two or more entries; a single saved entry is dropped.
             if (ewarCount > 1)
             {
-                // The first entry's time and delay seed the collection, and each entry is then
-                // added with its own delay.
+                // The first entry's time seeds the collection with no gap before it, so it keeps
+                // its saved time, and each entry is then added with its own delay.
                 beginningDate = rlfBuffer.log_Errors_Array[0].ts_TimeFromOrigin.ToDateTime();
-                delay = rlfBuffer.log_Errors_Array[0].us_SCDelay;
-                reloadedItems = new RawLogItemsCollection(delay, beginningDate);
+                reloadedItems = new RawLogItemsCollection(0, beginningDate);
 
                 for (int i = 0; i < ewarCount; ++i)
                 {

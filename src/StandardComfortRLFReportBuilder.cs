@@ -251,11 +251,11 @@ namespace NorvoLix
             // nothing is reloaded.
             if (elementCount > 1)
             {
-                // The first entry's time and delay seed the collection; the loop below then adds
-                // every entry again, including entry 0.
+                // The first entry's time seeds the collection with no gap before it, so it keeps
+                // its saved time; the loop below then adds every entry, including entry 0.
                 DateTime dt = rlfBuffer.log_Errors_Array[0].ts_TimeFromOrigin.ToDateTime();
-                ulong temp_ul = (ulong)rlfBuffer.log_Errors_Array[0].us_SCDelay;
-                RawLogItemsCollection errorItemsCollection = new RawLogItemsCollection(temp_ul, dt);
+                ulong temp_ul;
+                RawLogItemsCollection errorItemsCollection = new RawLogItemsCollection(0, dt);
 
                 for (int i = 0; i < elementCount; i++)
                 {
