@@ -28,7 +28,9 @@ namespace NorvoLix
             _LoggingInfo = logging;
 
             // Handlers are attached before the connect command is queued so that early progress or
-            // result events are not missed.
+            // result events are not missed. The command is queued once the window exists: an
+            // already opened connection answers at once, and a result that came before would
+            // close the form before it is shown.
             _DeviceProtocolIstance.OnConnectResult += OnConnect;
             _DeviceProtocolIstance.OnConnectProgress += OnConnectProgress;
             _DeviceProtocolIstance.OnDownloadParametersResult += OnDownloadParametersResult;
@@ -41,7 +43,7 @@ namespace NorvoLix
             _DeviceProtocolIstance.OnUploadParametersResult += OnUploadParametersResult;
             _DeviceProtocolIstance.OnUploadParametersProgress += OnUploadParametersProgress;
 
-            _DeviceProtocolIstance.AddConnectCommand(serialPort);
+            Load += delegate { _DeviceProtocolIstance.AddConnectCommand(serialPort); };
         }
 
         /// <summary>
