@@ -97,6 +97,13 @@ namespace DeviceStandIn
                     Send(port, new byte[] { ENQ, (byte)'&' }, 2);
                     lastTraffic = DateTime.Now;
                 }
+                else if (_Connected && (DateTime.Now - lastTraffic).TotalSeconds >= 5)
+                {
+                    // A connected host enquires at least twice a second: one that has gone quiet
+                    // (a program ended without disconnecting) loses the session.
+                    _Connected = false;
+                    Console.WriteLine("host silent, disconnected");
+                }
                 if ((DateTime.Now - lastDrift).TotalSeconds >= 3)
                 {
                     for (int i = 5; i <= 8; i++)
