@@ -18,8 +18,9 @@ namespace DeviceStandIn
         // 1-8, digitals 1-45.
         private static readonly char[] _FrameTypes = { 'U', 'S', 'B' };
         private static readonly int[] _FrameCounts = { 38, 8, 45 };
-        // Signallings (integers 4-22), each different from the program's defaults for both models.
-        private static readonly short[] _Signallings = { 2, 1, 1, 3, 2, 0, 1, 3, 0, 2, 0, 3, 0, 2, 0, 3, 0, 2, 1 };
+        // Signallings (integers 4-22), each different from the program's defaults for both models
+        // and among the three modes the forms offer while the system code option is off.
+        private static readonly short[] _Signallings = { 2, 1, 1, 2, 2, 0, 1, 2, 0, 2, 0, 2, 0, 2, 0, 2, 0, 2, 1 };
 
         private static short[] _Integers = new short[200];
         private static short[] _Analogs = new short[200];
@@ -49,7 +50,8 @@ namespace DeviceStandIn
             _Integers[2] = 21;
             _Integers[3] = 2;
             Array.Copy(_Signallings, 0, _Integers, 4, _Signallings.Length);
-            _Integers[23] = 0x23;
+            // Options: extended internal fan (bit 0) and stand-by (bit 5), LAN synchronization on.
+            _Integers[23] = 0x21;
             _Integers[37] = 4;
             _Integers[38] = 1;
             // Set points and sensors in tenths of a degree Celsius (digital 1, the unit, stays 0 = °C).

@@ -14,7 +14,7 @@ namespace NorvoLix.Tests
     [Collection("Protocol")]
     public class DeviceProtocolTests : IClassFixture<DeviceProtocolTests.StandIn>, IDisposable
     {
-        private const string Port = "/tmp/ttyNorvoLix";
+        public const string Port = "/tmp/ttyNorvoLix";
 
         /// <summary>
         /// Starts the air stand-in for the class and stops it after the last test.
@@ -133,8 +133,8 @@ namespace NorvoLix.Tests
             _StandIn.Start("air");
             Connect();
             var info = DownloadAll();
-            Assert.Equal("AIR_MEASUREUNIT=0 AIR_OPTIONS=35 AIR_MSADDRESS=2 AIR_ST=260 AIR_H1=30 AIR_H2=80 AIR_REGMODE=1 " +
-                "AIR_S01=2 AIR_S02=1 AIR_S08=3 AIR_S10=2 AIR_S16=3 AIR_S17=0 AIR_S18=2 AIR_S19=1", Values(info.Parameters));
+            Assert.Equal("AIR_MEASUREUNIT=0 AIR_OPTIONS=33 AIR_MSADDRESS=2 AIR_ST=260 AIR_H1=30 AIR_H2=80 AIR_REGMODE=1 " +
+                "AIR_S01=2 AIR_S02=1 AIR_S08=2 AIR_S10=2 AIR_S16=2 AIR_S17=0 AIR_S18=2 AIR_S19=1", Values(info.Parameters));
             Assert.Equal("AIR_A01=12 AIR_A02=3 AIR_A08=1 AIR_A10=2 AIR_A16=1 AIR_A17=4 AIR_A18=0 AIR_A19=0 AIR_A20=27",
                 Values(info.ErrorWarningCounters));
             Assert.Equal("AIR_EXTMAXTEMP=412 AIR_INTMINTEMP=152", Values(info.Temperatures));
