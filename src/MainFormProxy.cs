@@ -132,12 +132,8 @@ namespace NorvoLix
         /// </summary>
         public bool StartLongDurationMeasurement(DateTime start, DateTime stop, int intervalSeconds, uint flags)
         {
-            SaveFileDialog dlg = new SaveFileDialog();
-            dlg.Title = LocalizedStrings.Get("SaveLogginFile");
-            dlg.Filter = "*.rdf|*.rdf";
-            if (dlg.ShowDialog(this) != DialogResult.OK)
-                return false;
-            return StartMeasurement(dlg.FileName, start, stop, intervalSeconds, flags);
+            string fileName = AskFileName(new SaveFileDialog(), "SaveLogginFile", "rdf");
+            return fileName != null && StartMeasurement(fileName, start, stop, intervalSeconds, flags);
         }
 
         public void StopLongDurationMeasurement()
@@ -338,6 +334,16 @@ namespace NorvoLix
             }
         }
 
+        /// <summary>
+        /// Shows the file dialog with its title and extension; null when it is cancelled.
+        /// </summary>
+        private string AskFileName(FileDialog dlg, string titleKey, string extension)
+        {
+            dlg.Title = LocalizedStrings.Get(titleKey);
+            dlg.Filter = "*." + extension + "|*." + extension;
+            return dlg.ShowDialog(this) == DialogResult.OK ? dlg.FileName : null;
+        }
+
         private void CloseLogBuilders()
         {
             if (_LogBuilders == null)
@@ -377,7 +383,17 @@ namespace NorvoLix
                     message = "Connect_CantOpenSerialPort";
                 else if (arg.Result == DeviceProtocol.enRC.HAL_CONNECTION_TIMEOUT)
                     message = "Connect_NoAnswer";
-                MessageBox.Show(LocalizedStrings.Get(message), LocalizedStrings.Get("Connect_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MethodInvoker tell = delegate
+                {
+                    MessageBox.Show(LocalizedStrings.Get(message), LocalizedStrings.Get("Connect_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                };
+                // The connect window closes on this result too; under Mono a modal window closed
+                // while a message box is up is never let go, so the message waits for it.
+                ConnectFrm connecting = Application.OpenForms.OfType<ConnectFrm>().FirstOrDefault();
+                if (connecting == null)
+                    tell();
+                else
+                    connecting.FormClosed += delegate { BeginInvoke(tell); };
                 return;
             }
 
@@ -612,25 +628,22 @@ namespace NorvoLix
         private void miSaveReport_Click(object sender, EventArgs e)
         {
             SaveFileDialog dlg = new SaveFileDialog();
-            dlg.Title = LocalizedStrings.Get("SaveAsDialog_Caption");
-            dlg.Filter = "*.rlf|*.rlf";
-            string last = Configuration.LastReportSavedFilename;
-            if (!string.IsNullOrEmpty(last))
+            string fileName = Configuration.LastReportSavedFilename;
+            if (!string.IsNullOrEmpty(fileName))
             {
-                dlg.InitialDirectory = Path.GetDirectoryName(last);
-                dlg.FileName = Path.GetFileName(last);
+                dlg.InitialDirectory = Path.GetDirectoryName(fileName);
+                dlg.FileName = Path.GetFileName(fileName);
             }
-            if (dlg.ShowDialog(this) == DialogResult.OK)
-                CurrentDeviceInfo.SaveReports(Path.GetDirectoryName(dlg.FileName), Path.GetFileName(dlg.FileName));
+            fileName = AskFileName(dlg, "SaveAsDialog_Caption", "rlf");
+            if (fileName != null)
+                CurrentDeviceInfo.SaveReports(Path.GetDirectoryName(fileName), Path.GetFileName(fileName));
         }
 
         private void miOpenReport_Click(object sender, EventArgs e)
         {
-            OpenFileDialog dlg = new OpenFileDialog();
-            dlg.Title = LocalizedStrings.Get("OpenRLF");
-            dlg.Filter = "*.rlf|*.rlf";
-            if (dlg.ShowDialog(this) == DialogResult.OK)
-                OpenReport(dlg.FileName);
+            string fileName = AskFileName(new OpenFileDialog(), "OpenRLF", "rlf");
+            if (fileName != null)
+                OpenReport(fileName);
         }
 
         private void miMonitoring_Click(object sender, EventArgs e)
@@ -645,11 +658,9 @@ namespace NorvoLix
 
         private void miOpenLog_Click(object sender, EventArgs e)
         {
-            OpenFileDialog dlg = new OpenFileDialog();
-            dlg.Title = LocalizedStrings.Get("OpenRDF");
-            dlg.Filter = "*.rdf|*.rdf";
-            if (dlg.ShowDialog(this) == DialogResult.OK)
-                OpenLog(dlg.FileName);
+            string fileName = AskFileName(new OpenFileDialog(), "OpenRDF", "rdf");
+            if (fileName != null)
+                OpenLog(fileName);
         }
 
         /// <summary>

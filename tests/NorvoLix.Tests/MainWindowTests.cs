@@ -87,6 +87,21 @@ namespace NorvoLix.Tests
         }
 
         [Fact]
+        public void Connect_to_a_missing_port_is_told_once_the_connect_window_closed()
+        {
+            using (var window = new Ui.Window(AirComfortInfo.ModelType))
+            {
+                Configuration.SetCurrentPort("/tmp/ttyNorvoLixMissing");
+                Ui.Answered.Clear();
+                window.Form.ConnectAndDownload();
+                Ui.PumpUntil(() => Ui.Answered.Count > 0, 10);
+
+                Assert.Equal(new[] { LocalizedStrings.Get("Connect_Caption") }, Ui.Answered);
+                Assert.False(DeviceProtocol.Istance.IsConnected);
+            }
+        }
+
+        [Fact]
         public void Written_parameters_are_read_back_into_the_window()
         {
             using (var window = new Ui.Window(AirComfortInfo.ModelType))

@@ -19,6 +19,11 @@ namespace NorvoLix.Tests
         [ThreadStatic]
         private static System.Windows.Forms.Timer _Answerer;
 
+        /// <summary>
+        /// The captions of the message boxes answered.
+        /// </summary>
+        public static readonly System.Collections.Generic.List<string> Answered = new System.Collections.Generic.List<string>();
+
         public static void AnswerMessageBoxes()
         {
             if (_Answerer != null)
@@ -31,7 +36,10 @@ namespace NorvoLix.Tests
                 {
                     Button button = box.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Yes" || b.Text == "OK");
                     if (button != null)
+                    {
+                        Answered.Add(box.Text);
                         button.PerformClick();
+                    }
                 }
             };
             _Answerer.Start();
