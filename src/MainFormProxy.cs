@@ -172,7 +172,7 @@ namespace NorvoLix
                 string customer = "", serialNumber = "", unit = "";
                 if (!rb.Reload(ref parameter, ref customer, ref serialNumber, ref unit))
                 {
-                    MessageBox.Show("The file is not a valid report.", LocalizedStrings.Get("OpenRLF"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(LocalizedStrings.Get("RLF_Invalid"), LocalizedStrings.Get("OpenRLF"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
             }
@@ -478,9 +478,9 @@ namespace NorvoLix
             if (OnWorkerThread(() => OnCleanHistoryResult(sender, arg)))
                 return;
             if (arg.Result == DeviceProtocol.enCleanHistoryRC.OK && arg.Raeson == 0)
-                MessageBox.Show("The history of the unit was deleted.", LocalizedStrings.Get("Delete_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(LocalizedStrings.Get("Delete_Done"), LocalizedStrings.Get("Delete_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             else
-                MessageBox.Show("The history could not be deleted (" + arg.Result + ", " + arg.Raeson + ").", LocalizedStrings.Get("Delete_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(LocalizedStrings.Get("Delete_Failed") + " (" + arg.Result + ", " + arg.Raeson + ").", LocalizedStrings.Get("Delete_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             ConnectAndDownload();
         }
 
@@ -593,9 +593,12 @@ namespace NorvoLix
 
         private void tbUnitData_TextChanged(object sender, EventArgs e)
         {
-            CurrentDeviceInfo.Customer = tbCustomer.Text;
-            CurrentDeviceInfo.SerialNumber = tbSerialNumber.Text;
-            CurrentDeviceInfo.Unit = tbUnit.Text;
+            if (sender == tbCustomer)
+                CurrentDeviceInfo.Customer = tbCustomer.Text;
+            else if (sender == tbSerialNumber)
+                CurrentDeviceInfo.SerialNumber = tbSerialNumber.Text;
+            else
+                CurrentDeviceInfo.Unit = tbUnit.Text;
         }
 
         private void btConnect_Click(object sender, EventArgs e)

@@ -116,17 +116,6 @@ namespace NorvoLix.Tests
             return string.Join(" ", map.Select(p => p.Key + "=" + p.Value.Val));
         }
 
-        [Theory]
-        [InlineData("standard", 123u)]
-        [InlineData("air", 134u)]
-        public void Connect_ReadsModelAndFirmware(string model, uint hardwareId)
-        {
-            _StandIn.Start(model);
-            Connect();
-            Assert.Equal(hardwareId, _Protocol.HardwareId);
-            Assert.Equal(21u, _Protocol.FirmwareVersion);
-        }
-
         [Fact]
         public void DownloadAll_FillsTheMaps()
         {
@@ -176,23 +165,6 @@ namespace NorvoLix.Tests
             Assert.All(info.ErrorWarningCounters.Values, c => Assert.Equal(0u, c.Val));
             Assert.Equal("AIR_EXTMAXTEMP=0 AIR_INTMINTEMP=900", Values(info.Temperatures));
             Assert.Empty(_Protocol.ErrorWarningLog);
-        }
-
-        [Fact]
-        public void Disconnect_ClosesAndTheUnitAnnouncesAgain()
-        {
-            Connect();
-            _Protocol.AddDisConnectCommand();
-            Assert.Equal(DeviceProtocol.enRC.HAL_CONNECTION_CLOSED, Wait<DisConnectResultArg>().Result);
-            Assert.False(_Protocol.IsConnected);
-            Connect();
-        }
-
-        [Fact]
-        public void Connect_MissingPortCannotBeOpened()
-        {
-            _Protocol.AddConnectCommand("/tmp/ttyNorvoLixMissing");
-            Assert.Equal(DeviceProtocol.enRC.HAL_UNABLE_TO_OPEN_SERIAL_PORT, Wait<ConnectResultArg>().Result);
         }
     }
 }

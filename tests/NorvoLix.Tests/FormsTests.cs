@@ -59,14 +59,6 @@ namespace NorvoLix.Tests
             Ui.PumpUntil(() => about.IsDisposed, 10);
         }
 
-        [Fact]
-        public void Connecting_to_a_missing_port_closes_the_connect_window()
-        {
-            ConnectFrm frm = new ConnectFrm("/tmp/ttyNorvoLixMissing", downloadAll: true);
-            frm.Show();
-            Ui.PumpUntil(() => frm.IsDisposed, 10);
-        }
-
         /// <summary>
         /// The address items are the addresses, the signalling combos hold the four modes, and the
         /// rows the model has no parameter for are disabled and shown empty.

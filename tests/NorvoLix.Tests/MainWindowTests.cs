@@ -143,17 +143,21 @@ namespace NorvoLix.Tests
             {
                 Download(window);
                 TextBox customer = Ui.Find<TextBox>(window.Form, "tbCustomer");
+                TextBox serialNumber = Ui.Find<TextBox>(window.Form, "tbSerialNumber");
+                TextBox unit = Ui.Find<TextBox>(window.Form, "tbUnit");
                 customer.Text = "ACME Cooling";
+                serialNumber.Text = "SN-4711";
+                unit.Text = "Roof east";
                 window.Form.CurrentDeviceInfo.SaveReports(_Dir, "unit.rlf");
                 string[] counters = Column(window.Form, "dgCounters", 1);
                 string[][] log = Enumerable.Range(1, 4).Select(c => Column(window.Form, "dgLog", c)).ToArray();
 
-                customer.Text = "someone else";
+                customer.Text = serialNumber.Text = unit.Text = "someone else";
                 window.Form.CurrentDeviceInfo.ErrorWarningCounters["AIR_A01"].Val = 0;
                 DeviceProtocol.Istance.ErrorWarningLog.Clear();
                 window.Form.OpenReport(Path.Combine(_Dir, "unit.rlf"));
 
-                Assert.Equal("ACME Cooling", customer.Text);
+                Assert.Equal(new[] { "ACME Cooling", "SN-4711", "Roof east" }, new[] { customer.Text, serialNumber.Text, unit.Text });
                 Assert.Equal(counters, Column(window.Form, "dgCounters", 1));
                 Assert.Equal(log, Enumerable.Range(1, 4).Select(c => Column(window.Form, "dgLog", c)).ToArray());
             }
