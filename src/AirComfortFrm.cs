@@ -344,8 +344,9 @@ namespace NorvoLix
 					_str = i.ToString();
 				}
 				
+				// "Disabled" is bits 1-3 of the options word, as ReinitComboBoxes gives it.
 				this.cbLanSynchronization.Items.Add(
-					new ComboboxItem(_str, (int)i)
+					new ComboboxItem(_str, i == DeviceInfo.enLanSynchronization.Disabled ? 14 : (int)i)
 				);
 			}
 			

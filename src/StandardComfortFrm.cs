@@ -550,7 +550,8 @@ namespace NorvoLix
                 {
                     temp = ss.ToString();
                 }
-                this.cbLanSynchronization.Items.Add(new ComboboxItem(temp, (int)ss));
+                // "Disabled" is bits 1-3 of the options word, as ReinitComboBoxes gives it.
+                this.cbLanSynchronization.Items.Add(new ComboboxItem(temp, ss == DeviceInfo.enLanSynchronization.Disabled ? 14 : (int)ss));
             }
 
             // Clear removed the extra entry the constructor added, so it is appended again here

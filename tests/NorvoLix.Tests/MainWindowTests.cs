@@ -121,6 +121,35 @@ namespace NorvoLix.Tests
             }
         }
 
+        /// <summary>
+        /// Unit > Parameters, LAN synchronization "Disabled", Write > Yes: the unit holds 14 in
+        /// bits 1-4 of its options word and the other bits as they were.
+        /// </summary>
+        [Theory]
+        [InlineData("air")]
+        [InlineData("standard")]
+        public void Parameter_form_writes_lan_synchronization_disabled(string model)
+        {
+            _StandIn.Start(model);
+            using (var window = new Ui.Window(model == "air" ? AirComfortInfo.ModelType : StandardComfortInfo.ModelType))
+            {
+                Download(window);
+                string options = model == "air" ? "AIR_OPTIONS" : "STD_OPTIONS";
+                uint before = window.Form.CurrentDeviceInfo.Parameters[options].Val;
+                int updates = 0;
+                window.Form.CurrentDeviceInfo.OnUpDated += delegate { updates++; };
+                typeof(MainFormProxy).GetMethod("miParameters_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
+                Form form = Application.OpenForms.Cast<Form>().Single(f => f is AirComfortFrm || f is StandardComfortFrm);
+                ComboBox lan = Ui.Find<ComboBox>(form, "cbLanSynchronization");
+                lan.SelectedItem = lan.Items.Cast<object>().Single(i => i.ToString() == LocalizedStrings.Get("LanSynchronization.Disabled"));
+                Ui.Find<Button>(form, "btWrite").PerformClick();
+                Ui.PumpUntil(() => updates > 0);
+                form.Close();
+
+                Assert.Equal((before & ~30u) | 14u, window.Form.CurrentDeviceInfo.Parameters[options].Val);
+            }
+        }
+
         [Fact]
         public void Delete_clears_the_history_and_shows_the_new_download()
         {
