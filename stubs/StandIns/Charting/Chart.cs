@@ -250,9 +250,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 {
                     Rectangle m = e.MarginBounds;
                     float f = Math.Min(m.Width / (float)_Chart.ClientSize.Width, m.Height / (float)_Chart.ClientSize.Height);
-                    e.Graphics.TranslateTransform(m.X, m.Y);
-                    e.Graphics.ScaleTransform(f, f);
-                    _Chart.Draw(e.Graphics);
+                    // Mono's print surface misplaces text drawn under a ScaleTransform, so the
+                    // chart is drawn into a bitmap and the bitmap is scaled into the margins.
+                    using (Bitmap image = new Bitmap(_Chart.ClientSize.Width, _Chart.ClientSize.Height))
+                    {
+                        using (Graphics g = Graphics.FromImage(image))
+                            _Chart.Draw(g);
+                        e.Graphics.DrawImage(image, m.X, m.Y, image.Width * f, image.Height * f);
+                    }
                 };
                 if (showPrintDialog)
                     using (PrintDialog dialog = new PrintDialog { Document = document })
