@@ -167,6 +167,20 @@ namespace NorvoLix
 		}
 
 		/// <summary>
+		/// Parametro derivato dall'opzione della ventola interna
+		/// </summary>
+		public override int InternalFanFeature
+		{
+			// The internal fan feature is bit 0 of STD_OPTIONS and is returned as 0 or 1.
+			get { return (int)(Parameters["STD_OPTIONS"].Val) & 1; }
+			set
+			{
+				if (Parameters != null && Parameters.ContainsKey("STD_OPTIONS"))
+					Parameters["STD_OPTIONS"].Val = (Parameters["STD_OPTIONS"].Val & ~((uint)1)) | (uint)value;
+			}
+		}
+
+		/// <summary>
 		/// Parametro derivato dall'opzione di Standby attivo
 		/// </summary>
 		public override int StandBy

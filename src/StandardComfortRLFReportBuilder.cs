@@ -80,8 +80,8 @@ namespace NorvoLix
             rlfBuffer.f_ExtMaxTemp = (ushort)_Director.Temperatures["STD_EXTMAXTEMP"].Val;
             rlfBuffer.f_IntMinTemp = (ushort)_Director.Temperatures["STD_INTMINTEMP"].Val;
 
-            rlfBuffer.ui_UnitTime = (ushort)_Director.OperationTimes["STD_IFANOPTIME"].Val;
-            rlfBuffer.ui_CompressorTime = (ushort)_Director.OperationTimes["STD_COMPOPTIME"].Val;
+            rlfBuffer.ui_UnitTime = _Director.OperationTimes["STD_IFANOPTIME"].Val;
+            rlfBuffer.ui_CompressorTime = _Director.OperationTimes["STD_COMPOPTIME"].Val;
 
             rlfBuffer.us_St_value = (ushort)_Director.Parameters["STD_ST"].Val;
             rlfBuffer.us_H1_value = (ushort)_Director.Parameters["STD_H1"].Val;

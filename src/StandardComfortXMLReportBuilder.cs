@@ -143,7 +143,7 @@ namespace NorvoLix
             // instead of dividing.
             if (fanTime != 0)
             {
-                AddNodeItem(ref operationTimesNode, "operatingTimeItem", LocalizedStrings.Get("mainForm_lblUtilization"), (compressorTime / (fanTime / 100)).ToString("0.0%"));
+                AddNodeItem(ref operationTimesNode, "operatingTimeItem", LocalizedStrings.Get("mainForm_lblUtilization"), (compressorTime / (fanTime / 100)).ToString("0.0'%'", CultureInfo.InvariantCulture));
             }
             else
             {

@@ -122,8 +122,9 @@ namespace NorvoLix.Tests
         }
 
         /// <summary>
-        /// Unit > Parameters, LAN synchronization "Disabled", Write > Yes: the unit holds 14 in
-        /// bits 1-4 of its options word and the other bits as they were.
+        /// Unit > Parameters, LAN synchronization "Disabled" and internal fan "Standard", Write >
+        /// Yes: the unit holds 14 in bits 1-4 of its options word, bit 0 cleared and the other bits
+        /// as they were.
         /// </summary>
         [Theory]
         [InlineData("air")]
@@ -142,11 +143,14 @@ namespace NorvoLix.Tests
                 Form form = Application.OpenForms.Cast<Form>().Single(f => f is AirComfortFrm || f is StandardComfortFrm);
                 ComboBox lan = Ui.Find<ComboBox>(form, "cbLanSynchronization");
                 lan.SelectedItem = lan.Items.Cast<object>().Single(i => i.ToString() == LocalizedStrings.Get("LanSynchronization.Disabled"));
+                ComboBox fan = Ui.Find<ComboBox>(form, "cbInternalFanFeature");
+                fan.SelectedItem = fan.Items.Cast<object>().Single(i => i.ToString() == LocalizedStrings.Get("InternalFanFeature.Standard"));
                 Ui.Find<Button>(form, "btWrite").PerformClick();
                 Ui.PumpUntil(() => updates > 0);
                 form.Close();
 
-                Assert.Equal((before & ~30u) | 14u, window.Form.CurrentDeviceInfo.Parameters[options].Val);
+                // the internal fan bit 0 cleared, the LAN bits 1-4 hold 14
+                Assert.Equal((before & ~31u) | 14u, window.Form.CurrentDeviceInfo.Parameters[options].Val);
             }
         }
 

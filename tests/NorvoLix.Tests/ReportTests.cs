@@ -46,8 +46,9 @@ namespace NorvoLix.Tests
             info.Parameters[p + "MEASUREUNIT"].Val = 1;
             info.Temperatures[p + "EXTMAXTEMP"].Val = 415;
             info.Temperatures[p + "INTMINTEMP"].Val = 182;
-            info.OperationTimes[p + "COMPOPTIME"].Val = 1234;
-            info.OperationTimes[p + "IFANOPTIME"].Val = 2345;
+            // above 65535 minutes, as the unit counts them
+            info.OperationTimes[p + "COMPOPTIME"].Val = 90000;
+            info.OperationTimes[p + "IFANOPTIME"].Val = 120000;
 
             ComfortErrorWarningLog log = DeviceProtocol.Istance.ErrorWarningLog;
             log.Clear();
@@ -101,6 +102,8 @@ namespace NorvoLix.Tests
                 Assert.Matches(@"High indoor temperature(<[^>]+>|\W)+11\b", text);
                 Assert.Contains("A08", text);
                 Assert.Contains(Newest.AddMinutes(-30).ToString("t"), text);
+                // utilization of 90000 compressor over 120000 unit minutes
+                Assert.Contains("75.0%", text);
             }
             Assert.True(Configuration.ReportSaved);
             Assert.Equal(Path.Combine(_Dir, "unit.rlf"), Configuration.LastReportSavedFilename);
