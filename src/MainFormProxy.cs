@@ -37,6 +37,8 @@ namespace NorvoLix
         /// The work queued when the next connection is established or found already open.
         /// </summary>
         private enum enPendingWork { None, DownloadAll, WriteParameters, DeleteHistory, Logging }
+        // The protocol's own limit for a disconnect (DeviceProtocol.DISCONNECTION_TIMEOUT_MS).
+        private const uint DISCONNECTION_TIMEOUT_MS = 45000;
 
         private DeviceProtocol _DeviceProtocolIstance;
         private enPendingWork _PendingWork = enPendingWork.None;
@@ -569,13 +571,15 @@ namespace NorvoLix
             if (_DeviceProtocolIstance.IsConnected)
             {
                 // Subscribed last, so it runs after the other forms' handlers, which may wait for
-                // this thread: their calls are let through until then.
+                // this thread: their calls are let through until then. A protocol thread that
+                // ended on a lost line never answers, so the wait ends after the protocol's limit.
                 using (ManualResetEvent disconnected = new ManualResetEvent(false))
                 {
                     DeviceProtocol.DisConnectResult onDisconnected = delegate { disconnected.Set(); };
                     _DeviceProtocolIstance.OnDisConnectResult += onDisconnected;
                     _DeviceProtocolIstance.AddDisConnectCommand();
-                    while (!disconnected.WaitOne(20))
+                    DateTime limit = DateTime.Now.AddMilliseconds(DISCONNECTION_TIMEOUT_MS);
+                    while (!disconnected.WaitOne(20) && DateTime.Now < limit)
                         Application.DoEvents();
                     _DeviceProtocolIstance.OnDisConnectResult -= onDisconnected;
                 }
