@@ -23,7 +23,7 @@ namespace NorvoLix
 		/// <summary>
 		/// Transforms the XML from BuildXML with an XSLT embedded in the assembly. If the resource
 		/// is not found, nothing is written and _Serialized is left unchanged. On any exception a
-		/// partly written file is deleted and the error is not passed on.
+		/// partly written file is deleted, _Serialized is cleared and the error is passed on.
 		/// </summary>
 		public override void Serialize()
 		{
@@ -92,7 +92,8 @@ namespace NorvoLix
 				if (xsltFile != null)
 					xsltFile.Close();
 				// decodificata l'eccezione con outfile != null
-
+				_Serialized = false;
+				throw;
 			}
 		}
 	}

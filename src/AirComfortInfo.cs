@@ -289,10 +289,10 @@ namespace NorvoLix
         {
             double[] vals = new double[2];
             
-            // Only the low 16 bits are used, and they are read as tenths. For example, 254 gives
-            // 25.4.
-            vals[0] = (double)(ushort)Edit_Temperatures[(int)enTemperature.InternalMax].Val / 10.0;
-            vals[1] = (double)(ushort)Edit_Temperatures[(int)enTemperature.InternalMin].Val / 10.0;
+            // Only the low 16 bits are used, and they are read as signed tenths. For example, 254
+            // gives 25.4 and 65484 gives -5.2.
+            vals[0] = (double)(short)Edit_Temperatures[(int)enTemperature.InternalMax].Val / 10.0;
+            vals[1] = (double)(short)Edit_Temperatures[(int)enTemperature.InternalMin].Val / 10.0;
 
             // A minimum of exactly 90.0 (raw 900) is reported as NaN, meaning no value, rather
             // than as a reading.

@@ -80,7 +80,8 @@ namespace NorvoLix
 		}
 
 		/// <summary>
-		/// If anything fails here, _Fw stays null, so later AddItem and Close calls write nothing.
+		/// If anything fails here, _Fw stays null, so later AddItem and Close calls write nothing,
+		/// and the error is passed on.
 		/// </summary>
 		public override void Serialize()
 		{
@@ -90,7 +91,7 @@ namespace NorvoLix
 
 				buffer += "<head>\r\n";
 				buffer += "<title>NorvoLix Chart " + DateTime.Now.ToString("G") + "</title>\r\n";
-				buffer += "<meta http-equiv=\"Content-Type\" content=\"text/html; charset=iso-8859-1\">\r\n";
+				buffer += "<meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\">\r\n";
 				buffer += "<style type=\"text/css\">\r\n";
 				buffer += "<!--\r\n";
 				buffer += ".label {  font-family: Arial, Helvetica, sans-serif; font-size: 9px; color: #000000; text-decoration: none; font-weight: bold}\r\n";
@@ -129,6 +130,7 @@ namespace NorvoLix
 					_Fw.Close();
 					_Fw = null;
 				}
+				throw;
 			}
 		}
 

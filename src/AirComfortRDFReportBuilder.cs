@@ -106,9 +106,8 @@ namespace NorvoLix
 
 			TTimeStamp stamp = new TTimeStamp(rec.iTime, rec.iDate);
 			MeasurementItem item = new MeasurementItem(stamp.ToDateTime());
-			// The cast truncates toward zero, so a product just below a whole number loses one
-			// tenth.
-			item.Add("AIR_SENSOR4", new MeasurementEntry("AIR_SENSOR4", (uint)(rec.dS1 * 10.0)));
+			// Rounded, so a product just below a whole number keeps its tenth.
+			item.Add("AIR_SENSOR4", new MeasurementEntry("AIR_SENSOR4", (uint)Math.Round(rec.dS1 * 10.0)));
 			item.Add("AIR_SITUATION_F", new MeasurementEntry("AIR_SITUATION_F", (uint)rec.iSitF));
 			item.Add("AIR_SITUATION_T", new MeasurementEntry("AIR_SITUATION_T", (uint)rec.iSitT));
 			item.Add("AIR_SITUATION_S", new MeasurementEntry("AIR_SITUATION_S", (uint)rec.iSitS));
@@ -142,11 +141,11 @@ namespace NorvoLix
 				header[RDF_HEADER_FLAGS + 2] = (byte)((_Flags & (uint)AirComfortRDFReportFlags.SituationS) == 0x00 ? 0x00 : 0x01);
 				header[RDF_HEADER_FLAGS + 3] = (byte)(0x00);
 
-				// The strings are written as ASCII at fixed offsets with no length prefix.
-				// Characters outside ASCII become '?'.
-				Encoding.ASCII.GetBytes(_Director.Customer, 0, _Director.Customer.Length, header, RDF_HEADER_CUSTOMER);
-				Encoding.ASCII.GetBytes(_Director.SerialNumber, 0, _Director.SerialNumber.Length, header, RDF_HEADER_SERIALN);
-				Encoding.ASCII.GetBytes(_Director.Unit, 0, _Director.Unit.Length, header, RDF_HEADER_UNIT);
+				// The strings are written as ASCII at fixed offsets with no length prefix, cut to
+				// their field length. Characters outside ASCII become '?'.
+				Encoding.ASCII.GetBytes(_Director.Customer, 0, Math.Min(_Director.Customer.Length, RDF_HEADER_CUSTOMER_LENGTH), header, RDF_HEADER_CUSTOMER);
+				Encoding.ASCII.GetBytes(_Director.SerialNumber, 0, Math.Min(_Director.SerialNumber.Length, RDF_HEADER_SERIALN_LENGTH), header, RDF_HEADER_SERIALN);
+				Encoding.ASCII.GetBytes(_Director.Unit, 0, Math.Min(_Director.Unit.Length, RDF_HEADER_UNIT_LENGTH), header, RDF_HEADER_UNIT);
 
 				_Fw = new BinaryWriter(File.Create(_FileName));
 				_Fw.Write(header, 0, header.Length);
@@ -160,6 +159,7 @@ namespace NorvoLix
 					_Fw = null;
 				}
 				// decodificata l'eccezione con _Fw
+				throw;
 			}
 		}
 
@@ -169,6 +169,11 @@ namespace NorvoLix
 			{
 				_Fw.Close();
 				_Fw = null;
+			}
+			if (_Fr != null)
+			{
+				_Fr.Close();
+				_Fr = null;
 			}
 		}
 

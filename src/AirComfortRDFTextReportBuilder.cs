@@ -90,8 +90,8 @@ namespace NorvoLix
 				columnsTitle += "Sit. T".PadRight(8, ' ') + "|";
 				columnsTitle += "Sit. S".PadRight(8, ' ') + "|\r\n";
 				// The rule is 21 for the date, plus the sensor width, plus 24 for three 8-wide
-				// flag columns, plus 4. A sensor title of 8 characters gives 57 dashes.
-				columnsTitle += "".PadRight(21 + _MaxColLength + 24 + 4, '-') + "\r\n";
+				// flag columns, plus 5 separators. A sensor title of 8 characters gives 58 dashes.
+				columnsTitle += "".PadRight(21 + _MaxColLength + 24 + 5, '-') + "\r\n";
 
 				_Fw = new StreamWriter(File.Create(_FileName));
 				_Fw.Write(title + columnsTitle);
@@ -105,6 +105,7 @@ namespace NorvoLix
 					_Fw = null;
 				}
 				// decodificata l'eccezione con _Fw
+				throw;
 			}
 		}
 

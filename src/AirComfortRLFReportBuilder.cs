@@ -35,8 +35,8 @@ namespace NorvoLix
         #region IReportBuilder Members
 
         /// <summary>
-        /// Disposing writes the file if nothing has been serialized or reloaded yet, so an unused
-        /// builder still produces a report.
+        /// Disposing writes the file if nothing has been serialized yet, so an unused builder still
+        /// produces a report; a builder used to reload never writes over its source.
         /// </summary>
         public virtual void Dispose()
         {
@@ -153,10 +153,10 @@ namespace NorvoLix
         void FillFromRLFBuffer(ref rlf_buffer rlfBuffer)
         {
             _DeviceProtocolIstance.FirmwareVersion = rlfBuffer.us_Firmware_Ver;
-            // The decoded strings keep any trailing zero characters from the fixed-length fields.
-            _Director.Customer = Encoding.ASCII.GetString(rlfBuffer.str_Customer);
-            _Director.Unit = Encoding.ASCII.GetString(rlfBuffer.str_Unit);
-            _Director.SerialNumber = Encoding.ASCII.GetString(rlfBuffer.str_SerialNumber);
+            // The trailing zero bytes of the fixed-length fields are not part of the texts.
+            _Director.Customer = Encoding.ASCII.GetString(rlfBuffer.str_Customer).TrimEnd('\0');
+            _Director.Unit = Encoding.ASCII.GetString(rlfBuffer.str_Unit).TrimEnd('\0');
+            _Director.SerialNumber = Encoding.ASCII.GetString(rlfBuffer.str_SerialNumber).TrimEnd('\0');
             _Director.LastDownload = rlfBuffer.ts_LastDownload.ToDateTime();
 
             _Director.ErrorWarningCounters["AIR_A01"].Val = rlfBuffer.us_N_S01;
@@ -217,8 +217,8 @@ namespace NorvoLix
 
             // The current log is always cleared, so a file with an empty log leaves the log empty.
             _DeviceProtocolIstance.ErrorWarningLog.Clear();
-            // The log is rebuilt only with two or more entries; a single saved entry is dropped.
-            if (ewarCount > 1)
+            // The log is rebuilt from the saved entries, however few.
+            if (ewarCount > 0)
             {
                 // The first entry's time seeds the collection with no gap before it, so it keeps
                 // its saved time, and each entry is then added with its own delay.
@@ -250,7 +250,7 @@ namespace NorvoLix
 
         /// <summary>
         /// Writes the four-byte header "RLF" plus type 2 and then the record; on any error the
-        /// partial file is removed and the exception is swallowed.
+        /// partial file is removed and the exception is passed on to the caller.
         /// </summary>
         public virtual void Serialize()
         {
@@ -278,6 +278,7 @@ namespace NorvoLix
                     outFile.Close();
                     System.IO.File.Delete(_FileName);
                 }
+                throw;
             }
 
         }
@@ -302,6 +303,8 @@ namespace NorvoLix
             BinaryReader inFile = null;
             rlf_buffer rlfBuffer;
 
+            // A builder used to reload never writes its source, whether or not the reload succeeds.
+            _Serialized = true;
             try
             {
                 inFile = new BinaryReader(System.IO.File.OpenRead(_FileName));
@@ -319,7 +322,6 @@ namespace NorvoLix
                     // The file is closed before the data is applied, so a failure while filling
                     // does not keep the file open.
                     FillFromRLFBuffer(ref rlfBuffer);
-                    _Serialized = true;
                     return true;
                 }
                 else

@@ -23,7 +23,7 @@ namespace NorvoLix
 
         /// <summary>
         /// Builds the report XML, runs it through the embedded XSLT and writes the result to the
-        /// .txt file; errors are swallowed and a partial output file is deleted.
+        /// .txt file; on an error a partial output file is deleted and the error is passed on.
         /// </summary>
         public override void Serialize()
         {
@@ -112,6 +112,8 @@ namespace NorvoLix
                 {
                     xslStream.Close();
                 }
+                _Serialized = false;
+                throw;
             }
         }
     }

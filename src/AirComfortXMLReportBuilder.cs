@@ -86,7 +86,7 @@ namespace NorvoLix
             node = doc.CreateNode(XmlNodeType.Element, "errorWarningCounters", "");
             root.AppendChild(node);
             // Every counter and parameter key is read with the indexer; a missing key makes the
-            // whole build fail, and Serialize then discards the error.
+            // whole build fail, and Serialize passes the error on.
             AddNodeItem(ref node, "warningItem", LocalizedStrings.Get("mainForm_alarmA01"), _Director.ErrorWarningCounters["AIR_A01"].Val.ToString());
             AddNodeItem(ref node, "warningItem", LocalizedStrings.Get("mainForm_alarmA02"), _Director.ErrorWarningCounters["AIR_A02"].Val.ToString());
             AddNodeItem(ref node, "warningItem", LocalizedStrings.Get("mainForm_alarmA08"), _Director.ErrorWarningCounters["AIR_A08"].Val.ToString());
@@ -102,11 +102,10 @@ namespace NorvoLix
             root.AppendChild(node);
             float maxExtTemp = 0;
             float minIntTemp = 0;
-            // Raw temperatures are read as unsigned and divided by 10 below, so a stored 255
-            // prints as "25.5". The cast to ushort means a negative reading would appear as a
-            // large positive value.
-            maxExtTemp = (ushort)_Director.Temperatures["AIR_EXTMAXTEMP"].Val;
-            minIntTemp = (ushort)_Director.Temperatures["AIR_INTMINTEMP"].Val;
+            // Raw temperatures are signed 16-bit tenths and divided by 10 below, so a stored 255
+            // prints as "25.5" and 65484 as "-5.2".
+            maxExtTemp = (short)_Director.Temperatures["AIR_EXTMAXTEMP"].Val;
+            minIntTemp = (short)_Director.Temperatures["AIR_INTMINTEMP"].Val;
             if (measureUnit != 0)
             {
                 // The conversion runs on the tenths-scaled value, before the division by 10, so
@@ -341,7 +340,7 @@ namespace NorvoLix
         }
 
         /// <summary>
-        /// Any failure while building or saving is swallowed and leaves _Serialized false, so a
+        /// Any failure while building or saving is passed on and leaves _Serialized false, so a
         /// later Close(true) or Dispose tries again.
         /// </summary>
         public virtual void Serialize()
@@ -351,7 +350,11 @@ namespace NorvoLix
                 BuildXML().Save(_FileName);
                 _Serialized = true;
             }
-            catch { }
+            catch
+            {
+                _Serialized = false;
+                throw;
+            }
         }
 
         public virtual void Close(bool serializeOnClose = false)

@@ -178,10 +178,6 @@ namespace NorvoLix
                     return;
                 }
             }
-            // The report keeps these texts in fixed-length fields padded with NULs.
-            CurrentDeviceInfo.Customer = CurrentDeviceInfo.Customer.TrimEnd('\0');
-            CurrentDeviceInfo.SerialNumber = CurrentDeviceInfo.SerialNumber.TrimEnd('\0');
-            CurrentDeviceInfo.Unit = CurrentDeviceInfo.Unit.TrimEnd('\0');
             RebuildListOfEvents();
             CurrentDeviceInfo.Updated();
         }
@@ -205,7 +201,7 @@ namespace NorvoLix
 
         /// <summary>
         /// Connects when not connected, opens the logs and runs the scheduler; false when the
-        /// connection failed.
+        /// connection failed or the logs could not be created.
         /// </summary>
         internal bool StartMeasurement(string fileName, DateTime start, DateTime stop, int intervalSeconds, uint flags)
         {
@@ -221,8 +217,17 @@ namespace NorvoLix
             }
 
             _LogBuilders = CurrentDeviceInfo.CreateMeasurementLogReportBuilders(fileName, flags);
-            foreach (IReportBuilder rb in _LogBuilders)
-                rb.Serialize();
+            try
+            {
+                foreach (IReportBuilder rb in _LogBuilders)
+                    rb.Serialize();
+            }
+            catch (Exception ex)
+            {
+                CloseLogBuilders();
+                MessageBox.Show(ex.Message, LocalizedStrings.Get("SaveLogginFile"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
             if (!_ChartHoldsRun)
             {
                 _ChartFrm.Initialize(flags, CurrentDeviceInfo.Customer, CurrentDeviceInfo.Unit, CurrentDeviceInfo.SerialNumber, fileName);
@@ -642,8 +647,16 @@ namespace NorvoLix
                 dlg.FileName = Path.GetFileName(fileName);
             }
             fileName = AskFileName(dlg, "SaveAsDialog_Caption", "rlf");
-            if (fileName != null)
+            if (fileName == null)
+                return;
+            try
+            {
                 CurrentDeviceInfo.SaveReports(Path.GetDirectoryName(fileName), Path.GetFileName(fileName));
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, LocalizedStrings.Get("SaveAsDialog_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void miOpenReport_Click(object sender, EventArgs e)

@@ -90,6 +90,8 @@ namespace NorvoLix
 
                 if (xsltStream != null)
                     xsltStream.Close();
+                _Serialized = false;
+                throw;
             }
         }
     }

@@ -100,7 +100,7 @@ namespace NorvoLix
                 string strHtml = "<html>\r\n";
                 strHtml += "<head>\r\n";
                 strHtml += "<title>NorvoLix Chart " + DateTime.Now.ToString("G") + "</title>\r\n";
-                strHtml += "<meta http-equiv=\"Content-Type\" content=\"text/html; charset=iso-8859-1\">\r\n";
+                strHtml += "<meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\">\r\n";
                 strHtml += "<style type=\"text/css\">\r\n";
                 strHtml += "<!--\r\n";
                 strHtml += ".label {  font-family: Arial, Helvetica, sans-serif; font-size: 9px; color: #000000; text-decoration: none; font-weight: bold}\r\n";
@@ -127,11 +127,10 @@ namespace NorvoLix
                 strHtml += "<td width=\"65\" class=\"SubTitle\">" + LocalizedStrings.Get("chartForm_lblSensor2") + "</td>\r\n";
                 strHtml += "<td width=\"65\" class=\"SubTitle\">" + LocalizedStrings.Get("chartForm_lblSensor3") + "</td>\r\n";
                 strHtml += "<td width=\"65\" class=\"SubTitle\">" + LocalizedStrings.Get("chartForm_lblSensor4") + "</td>\r\n";
-                // The header lists S, T, F while rows are written F, T, S, so the labels sit over
-                // other columns.
-                strHtml += "<td width=\"65\" class=\"SubTitle\">Sit. S</td>\r\n";
-                strHtml += "<td width=\"65\" class=\"SubTitle\">Sit. T</td>\r\n";
+                // The header lists F, T, S, the order the rows are written in.
                 strHtml += "<td width=\"65\" class=\"SubTitle\">Sit. F</td>\r\n";
+                strHtml += "<td width=\"65\" class=\"SubTitle\">Sit. T</td>\r\n";
+                strHtml += "<td width=\"65\" class=\"SubTitle\">Sit. S</td>\r\n";
                 strHtml += "</tr>\r\n";
 
                 _Fw = new StreamWriter(File.Create(_FileName));
@@ -144,6 +143,7 @@ namespace NorvoLix
                     _Fw.Close();
                     _Fw = null;
                 }
+                throw;
             }
         }
         /// <summary>

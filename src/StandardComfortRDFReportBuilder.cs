@@ -64,12 +64,11 @@ namespace NorvoLix
             TTimeStamp ts = new TTimeStamp(pkt.iTime, pkt.iDate);
 
             MeasurementItem Item = new MeasurementItem(ts.ToDateTime());
-            // Multiplying back and truncating to UInt32 can lose one step when the double lands
-            // just below the whole value.
-            Item.Add("STD_SENSOR1", new MeasurementEntry("STD_SENSOR1", (UInt32)(pkt.dS1 * 10.0)));
-            Item.Add("STD_SENSOR2", new MeasurementEntry("STD_SENSOR2", (UInt32)(pkt.dS2 * 10.0)));
-            Item.Add("STD_SENSOR3", new MeasurementEntry("STD_SENSOR3", (UInt32)(pkt.dS3 * 10.0)));
-            Item.Add("STD_SENSOR4", new MeasurementEntry("STD_SENSOR4", (UInt32)(pkt.dS4 * 10.0)));
+            // Multiplied back and rounded, so a double just below the whole value keeps its step.
+            Item.Add("STD_SENSOR1", new MeasurementEntry("STD_SENSOR1", (UInt32)Math.Round(pkt.dS1 * 10.0)));
+            Item.Add("STD_SENSOR2", new MeasurementEntry("STD_SENSOR2", (UInt32)Math.Round(pkt.dS2 * 10.0)));
+            Item.Add("STD_SENSOR3", new MeasurementEntry("STD_SENSOR3", (UInt32)Math.Round(pkt.dS3 * 10.0)));
+            Item.Add("STD_SENSOR4", new MeasurementEntry("STD_SENSOR4", (UInt32)Math.Round(pkt.dS4 * 10.0)));
             Item.Add("STD_SITUATION_F", new MeasurementEntry("STD_SITUATION_F", (UInt32) pkt.iSitF));
             Item.Add("STD_SITUATION_T", new MeasurementEntry("STD_SITUATION_T", (UInt32)pkt.iSitT));
             Item.Add("STD_SITUATION_S", new MeasurementEntry("STD_SITUATION_S", (UInt32)pkt.iSitS));
@@ -98,11 +97,11 @@ namespace NorvoLix
                 binData[9] = (_Flags & 2) != 0 ? (byte)0x01 : (byte)0x00;
                 binData[10] = (_Flags & 4) != 0 ? (byte)0x01 : (byte)0x00;
                 binData[11] = 0x00;
-                // Text longer than 64 characters overruns into the next field or throws past 204;
-                // shorter text leaves zero bytes as padding.
-                System.Text.Encoding.ASCII.GetBytes(_Director.Customer, 0, _Director.Customer.Length, binData, 12);
-                System.Text.Encoding.ASCII.GetBytes(_Director.SerialNumber, 0, _Director.SerialNumber.Length, binData, 12 + 64);
-                System.Text.Encoding.ASCII.GetBytes(_Director.Unit, 0, _Director.Unit.Length, binData, 12 + 128);
+                // Text longer than 64 characters is cut to its field; shorter text leaves zero bytes
+                // as padding.
+                System.Text.Encoding.ASCII.GetBytes(_Director.Customer, 0, Math.Min(_Director.Customer.Length, 64), binData, 12);
+                System.Text.Encoding.ASCII.GetBytes(_Director.SerialNumber, 0, Math.Min(_Director.SerialNumber.Length, 64), binData, 12 + 64);
+                System.Text.Encoding.ASCII.GetBytes(_Director.Unit, 0, Math.Min(_Director.Unit.Length, 64), binData, 12 + 128);
 
                 // The header is written only after the file is created, so AddItem adds packets
                 // only after a successful Serialize.
@@ -116,6 +115,7 @@ namespace NorvoLix
                     _Fw.Close();
                     _Fw = null;
                 }
+                throw;
             }
         }
         override public void Close(bool serializeOnClose)
@@ -124,6 +124,11 @@ namespace NorvoLix
             {
                 _Fw.Close();
                 _Fw = null;
+            }
+            if (_Fr != null)
+            {
+                _Fr.Close();
+                _Fr = null;
             }
         }
 

@@ -109,12 +109,12 @@ namespace NorvoLix
                 strText += sSensor2 + "".PadRight(_MaxColLength - sSensor2.Length, ' ') + "|";
                 strText += sSensor3 + "".PadRight(_MaxColLength - sSensor3.Length, ' ') + "|";
                 strText += sSensor4 + "".PadRight(_MaxColLength - sSensor4.Length, ' ') + "|";
-                strText += "Sit. S".PadRight(8, ' ') + "|";
+                strText += "Sit. F".PadRight(8, ' ') + "|";
                 strText += "Sit. T".PadRight(8, ' ') + "|";
-                strText += "Sit. F".PadRight(8, ' ') + "|\r\n";
-                // The rule length does not cover all four sensor columns and three 9-character
-                // situation columns, so it can be shorter than the header row.
-                strText += "".PadRight(21 + _MaxColLength + 24 + 8, '-') + "\r\n";
+                strText += "Sit. S".PadRight(8, ' ') + "|\r\n";
+                // The rule covers the date, the four sensor columns, the three 8-wide situation
+                // columns and the 8 separators, as long as the header row.
+                strText += "".PadRight(21 + 4 * _MaxColLength + 24 + 8, '-') + "\r\n";
 
                 _Fw = new StreamWriter(File.Create(_FileName));
                 _Fw.Write(strText);
@@ -126,6 +126,7 @@ namespace NorvoLix
                     _Fw.Close();
                     _Fw = null;
                 }
+                throw;
             }
         }
         override public void Close(bool serializeOnClose)

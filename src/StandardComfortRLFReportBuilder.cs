@@ -152,11 +152,10 @@ namespace NorvoLix
         private void FillFromRLFBuffer(ref rlf_buffer rlfBuffer)
         {
             _DeviceProtocolIstance.FirmwareVersion = rlfBuffer.us_Firmware_Ver;
-            // The fixed-size fields are decoded whole, so zero padding stays as NUL characters at
-            // the end of the strings.
-            _Director.Customer = System.Text.Encoding.ASCII.GetString(rlfBuffer.str_Customer);
-            _Director.Unit = System.Text.Encoding.ASCII.GetString(rlfBuffer.str_Unit);
-            _Director.SerialNumber = System.Text.Encoding.ASCII.GetString(rlfBuffer.str_SerialNumber);
+            // The fixed-size fields are decoded whole and their zero padding is trimmed off.
+            _Director.Customer = System.Text.Encoding.ASCII.GetString(rlfBuffer.str_Customer).TrimEnd('\0');
+            _Director.Unit = System.Text.Encoding.ASCII.GetString(rlfBuffer.str_Unit).TrimEnd('\0');
+            _Director.SerialNumber = System.Text.Encoding.ASCII.GetString(rlfBuffer.str_SerialNumber).TrimEnd('\0');
 
             _Director.LastDownload = rlfBuffer.ts_LastDownload.ToDateTime();
             _Director.ErrorWarningCounters["STD_A01"].Val = rlfBuffer.us_N_S01;
@@ -247,9 +246,8 @@ namespace NorvoLix
                     break;
             }
             _DeviceProtocolIstance.ErrorWarningLog.Clear();
-            // A log with exactly one entry is treated like an empty one: the log is cleared and
-            // nothing is reloaded.
-            if (elementCount > 1)
+            // An empty log leaves the log cleared; any saved entry, even a single one, is reloaded.
+            if (elementCount > 0)
             {
                 // The first entry's time seeds the collection with no gap before it, so it keeps
                 // its saved time; the loop below then adds every entry, including entry 0.
@@ -309,6 +307,7 @@ namespace NorvoLix
                     bw.Close();
                     File.Delete(_FileName);
                 }
+                throw;
             }
         }
 
@@ -328,6 +327,9 @@ namespace NorvoLix
         public virtual bool Reload(ref UInt32 parameter, ref string customer, ref string serialNumber, ref string unit)
         {
             BinaryReader br = null;
+            // Set before reading, so a builder used to reload never writes over its source, even
+            // when the reload fails.
+            _Serialized = true;
             try
             {
                 br = new BinaryReader(File.OpenRead(_FileName));
@@ -349,9 +351,6 @@ namespace NorvoLix
                     // it is caught below with the file already closed.
                     br.Close();
                     FillFromRLFBuffer(ref HeadBuffer);
-                    // A reloaded report counts as saved, so disposing the builder does not write
-                    // it back.
-                    _Serialized = true;
                     return true;
                 }
 

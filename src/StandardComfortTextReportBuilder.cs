@@ -73,8 +73,7 @@ namespace NorvoLix
             catch
             {
                 // Only a file that is still open is treated as half-written and deleted. Every
-                // failure is swallowed here, so the caller learns of it only through _Serialized
-                // staying unset.
+                // failure is passed on to the caller.
                 if (fileStream != null)
                 {
                     fileStream.Close();
@@ -92,6 +91,8 @@ namespace NorvoLix
                 {
                     transformationStream.Close();
                 }
+                _Serialized = false;
+                throw;
             }
         }
     }

@@ -113,10 +113,10 @@ namespace NorvoLix
             float T = 0;
             float TC = 0;
 
-            // Temperatures are read as unsigned 16-bit values in tenths of a degree. They are
+            // Temperatures are read as signed 16-bit values in tenths of a degree. They are
             // divided by 10 only when formatted.
-            T = (ushort)_Director.Temperatures["STD_EXTMAXTEMP"].Val;
-            TC = (ushort)_Director.Temperatures["STD_INTMINTEMP"].Val;
+            T = (short)_Director.Temperatures["STD_EXTMAXTEMP"].Val;
+            TC = (short)_Director.Temperatures["STD_INTMINTEMP"].Val;
 
             // Conversion happens before the division by 10, so the offset is 320 (32.0 degrees in
             // tenths). For example, 250 (25.0 °C) becomes 250 * 1.8 + 320 = 770, shown as "77.0".
@@ -373,8 +373,8 @@ namespace NorvoLix
         /// </summary>
         public virtual void Serialize()
         {
-            // Any failure while building or saving is swallowed. _Serialized then stays false, so
-            // a later Close(true) tries again.
+            // Any failure while building or saving is passed on. _Serialized is then false, so a
+            // later Close(true) tries again.
             try
             {
                 BuildXML().Save(_FileName);
@@ -382,10 +382,9 @@ namespace NorvoLix
             }
             catch
             {
-                return;
+                _Serialized = false;
+                throw;
             }
-
-
         }
 
         /// <summary>

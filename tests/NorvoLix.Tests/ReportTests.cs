@@ -27,9 +27,10 @@ namespace NorvoLix.Tests
         }
 
         /// <summary>
-        /// A unit of the model with values that differ from the defaults, and a three-entry log.
+        /// A unit of the model with values that differ from the defaults, and a log of the first
+        /// entries of three.
         /// </summary>
-        private static DeviceInfo Filled(string model)
+        private static DeviceInfo Filled(string model, int logEntries = 3)
         {
             DeviceInfo info = model == "air" ? (DeviceInfo)new AirComfortInfo() : new StandardComfortInfo();
             string p = model == "air" ? "AIR_" : "STD_";
@@ -44,7 +45,8 @@ namespace NorvoLix.Tests
             info.Parameters[p + "MSADDRESS"].Val = 4;
             info.Parameters[p + "S02"].Val = 2;
             info.Parameters[p + "MEASUREUNIT"].Val = 1;
-            info.Temperatures[p + "EXTMAXTEMP"].Val = 415;
+            // -5.2 degrees, as the unit sends it (16 bits, two's complement)
+            info.Temperatures[p + "EXTMAXTEMP"].Val = 65484;
             info.Temperatures[p + "INTMINTEMP"].Val = 182;
             // above 65535 minutes, as the unit counts them
             info.OperationTimes[p + "COMPOPTIME"].Val = 90000;
@@ -55,15 +57,18 @@ namespace NorvoLix.Tests
             log.Add(new ComfortErrorWarningItem(2, Newest, 30));
             log.Add(new ComfortErrorWarningItem(8, Newest.AddMinutes(-30), 45));
             log.Add(new ComfortErrorWarningItem(17, Newest.AddMinutes(-75), 10));
+            log.RemoveRange(logEntries, log.Count - logEntries);
             return info;
         }
 
         [Theory]
-        [InlineData("air")]
-        [InlineData("standard")]
-        public void Saved_configuration_reloads_with_values_customer_and_log(string model)
+        [InlineData("air", 3)]
+        [InlineData("standard", 3)]
+        [InlineData("air", 1)]
+        [InlineData("standard", 1)]
+        public void Saved_configuration_reloads_with_values_customer_and_log(string model, int logEntries)
         {
-            DeviceInfo saved = Filled(model);
+            DeviceInfo saved = Filled(model, logEntries);
             saved.SaveReports(_Dir, "unit.rlf");
             var savedLog = DeviceProtocol.Istance.ErrorWarningLog.Select(e => Tuple.Create(e.SystemCode, e.EventTime, e.Interval)).ToList();
             DeviceProtocol.Istance.ErrorWarningLog.Clear();
@@ -104,9 +109,51 @@ namespace NorvoLix.Tests
                 Assert.Contains(Newest.AddMinutes(-30).ToString("t"), text);
                 // utilization of 90000 compressor over 120000 unit minutes
                 Assert.Contains("75.0%", text);
+                // -5.2 degrees in the unit's Fahrenheit
+                Assert.Contains("22.6", text);
             }
             Assert.True(Configuration.ReportSaved);
             Assert.Equal(Path.Combine(_Dir, "unit.rlf"), Configuration.LastReportSavedFilename);
+        }
+
+        /// <summary>
+        /// A report or log that cannot be written tells its caller, and the report is not taken
+        /// as saved.
+        /// </summary>
+        [Theory]
+        [InlineData("air")]
+        [InlineData("standard")]
+        public void Reports_that_cannot_be_written_fail_to_their_caller(string model)
+        {
+            DeviceInfo info = Filled(model);
+            string missing = Path.Combine(_Dir, "missing");
+            Configuration.ReportSaved = false;
+
+            Assert.ThrowsAny<IOException>(() => info.SaveReports(missing, "unit.rlf"));
+            Assert.False(Configuration.ReportSaved);
+            foreach (IReportBuilder rb in info.CreateConfigurationReportBuilders(Path.Combine(missing, "unit.rlf"))
+                .Concat(info.CreateMeasurementLogReportBuilders(Path.Combine(missing, "log.rdf"), 0)))
+                Assert.ThrowsAny<IOException>(() => rb.Serialize());
+        }
+
+        /// <summary>
+        /// A file that is not a report is refused, and the builder that tried it leaves it as it was.
+        /// </summary>
+        [Theory]
+        [InlineData("air")]
+        [InlineData("standard")]
+        public void File_that_is_not_a_report_is_refused_and_kept(string model)
+        {
+            DeviceInfo info = Filled(model);
+            string file = Path.Combine(_Dir, "notes.rlf");
+            File.WriteAllText(file, "not a report");
+            IReportBuilder rb = info.ReloadConfigurationReportBuilders(file)[0];
+            uint parameter = 0;
+            string customer = "", serialNumber = "", unit = "";
+
+            Assert.False(rb.Reload(ref parameter, ref customer, ref serialNumber, ref unit));
+            rb.GetType().GetMethod("Dispose").Invoke(rb, null);
+            Assert.Equal("not a report", File.ReadAllText(file));
         }
 
         private static MeasurementItem Sample(string model, DateTime time, uint sensor, uint situation)
@@ -156,15 +203,18 @@ namespace NorvoLix.Tests
             {
                 MeasurementItem item = reader.GetNextItem();
                 Assert.Equal(t0.AddSeconds(10 * i), item.ItemDateTime);
-                // tenths stored as degrees may come back one tenth lower, as the builders say
-                Assert.InRange(item[sensor].Value, (uint)(230 + i), (uint)(231 + i));
+                Assert.Equal((uint)(231 + i), item[sensor].Value);
                 Assert.Equal((uint)(i % 2), item[situationT].Value);
             }
             Assert.Null(reader.GetNextItem());
 
-            string rows = File.ReadAllText(Path.ChangeExtension(file, ".txt"));
-            Assert.Contains("23.2", rows);
-            Assert.Contains("23.2", File.ReadAllText(Path.ChangeExtension(file, ".html")));
+            foreach (string extension in new[] { ".txt", ".html" })
+            {
+                string rows = File.ReadAllText(Path.ChangeExtension(file, extension));
+                Assert.Contains("23.2", rows);
+                // the situation columns are titled in the order the rows hold them: F, T, S
+                Assert.True(rows.IndexOf("Sit. F") < rows.IndexOf("Sit. T") && rows.IndexOf("Sit. T") < rows.IndexOf("Sit. S"), extension);
+            }
         }
 
         [Fact]
