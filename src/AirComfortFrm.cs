@@ -72,6 +72,14 @@ namespace NorvoLix
 				this._FANIExtEn_Enabled = Settings.Get("AirComfort_Option_FANIExtEn", false) == "1";
 				this.lbInternalFanFeature.Visible = (this._FANIExtEn_Enabled);
 				this.cbInternalFanFeature.Visible = (this._FANIExtEn_Enabled);
+				
+				// Sistemazione layout
+				if (this._FANIExtEn_Enabled) {
+					// The slot counter moves on only for a visible row, so hidden rows keep no
+					// space. It moves before the selection, which may throw.
+					this.lbInternalFanFeature.Top = this.cbInternalFanFeature.Top = _lstY[_iLabel];
+					_iLabel++;
+				}
 				string _FANIExtSela = Settings.Get("AirComfort_Option_FANIExtSel", false);
 				if (String.IsNullOrEmpty(_FANIExtSela))
 				{
@@ -83,14 +91,6 @@ namespace NorvoLix
 					// makes SelectedIndex throw. Either way the catch leaves the combo with no
 					// selection.
 					this.cbInternalFanFeature.SelectedIndex = Convert.ToInt32(_FANIExtSela);
-				}
-				
-				// Sistemazione layout
-				if (this._FANIExtEn_Enabled) {
-					// The slot counter moves on only for a visible row, so hidden rows keep no
-					// space.
-					this.lbInternalFanFeature.Top = this.cbInternalFanFeature.Top = _lstY[_iLabel];
-					_iLabel++;
 				}
 			}
 			catch
@@ -470,6 +470,7 @@ namespace NorvoLix
 				// Modal: the method waits here until the connection window closes, then re-enables
 				// the buttons.
 				frm.ShowDialog();
+				frm.Dispose();
 				
 				// Riabilito i pulsanti
 				this.btDefault.Enabled = this.btWrite.Enabled = true;
@@ -517,7 +518,8 @@ namespace NorvoLix
 				{
 					this._CurrentInfo[i] = this._OriginalInfo[i];
 					if (this._SignalligCbs[i].Enabled) {
-						this._SignalligCbs[i].SelectedIndex = (int)this._CurrentInfo[i];
+						// A mode the combo does not list is shown empty.
+						this._SignalligCbs[i].SelectedIndex = (int)this._CurrentInfo[i] < this._SignalligCbs[i].Items.Count ? (int)this._CurrentInfo[i] : -1;
 					}else {
 						// Alarms whose combo is disabled are shown empty, but their value is still
 						// copied.

@@ -15,14 +15,14 @@ namespace NorvoLix
         private int _MaxValue = 10;
         /// <summary>
         /// IgnoreEdit is set before InitializeComponent so that TextChanged raised while the
-        /// designer builds tbVal keeps the text black.
+        /// designer builds tbVal keeps the text black; afterwards typed text is marked.
         /// </summary>
         public AnalogValue()
         {
             IgnoreEdit = true;
             InitializeComponent();
             CelsiusChanged();
-            IgnoreEdit = true;
+            IgnoreEdit = false;
         }
 
         public bool IgnoreEdit
@@ -98,8 +98,12 @@ namespace NorvoLix
             set
             {
                 _Value = value;
+                // A value set by code is not an unconfirmed edit, so its text stays black.
+                bool ignorEd = IgnoreEdit;
+                IgnoreEdit = true;
                 SetTrackValue();
                 SetTb();
+                IgnoreEdit = ignorEd;
             }
         }
 
@@ -196,16 +200,22 @@ namespace NorvoLix
 
         /// <summary>
         /// The typed value is committed only on Enter (char 13). It is converted back to Celsius
-        /// when °F is shown. Text that is not an integer makes Convert.ToInt32 throw.
+        /// when °F is shown. Text that is not an integer is not taken and stays marked; a value
+        /// beyond the limits is taken as the nearest limit.
         /// </summary>
         void tbVal_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             if (e.KeyChar == 13)
             {
+                int typed;
+                if (!int.TryParse(tbVal.Text, out typed))
+                    return;
                 if (IsCelsius)
-                    _Value = Convert.ToInt32(tbVal.Text);
+                    _Value = typed;
                 else
-                    _Value = ConvertToCelcius(Convert.ToInt32(tbVal.Text));
+                    _Value = ConvertToCelcius(typed);
+                if (_Value < MinValue || _Value > MaxValue)
+                    Value = Math.Min(Math.Max(_Value, MinValue), MaxValue);
 
                 tbVal.ForeColor = System.Drawing.Color.Black;
                 SetTrackValue();

@@ -19,6 +19,8 @@ namespace NorvoLix
         Dictionary<String, String> _LocalizedStrings;
         ToolTip _ToolTip;
         Point _LastToolTipPoint;
+        // One font serves the titles of every Initialize.
+        Font _TitleFont                             = new Font("Lucida Console", 8.5f,  System.Drawing.FontStyle.Regular);
 
         private IContainer components;
         private Chart chartObject;
@@ -69,10 +71,14 @@ namespace NorvoLix
             //save position
             Configuration.SetChartFrameRect(Location, Size);
 
-            // Closing only hides the form, so the same instance and its series are reused. The
-            // position is saved on every close.
-            e.Cancel                                = true;
-            this.Hide();
+            // Closing by the user only hides the form, so the same instance and its series are
+            // reused; an application exit or shutdown closes it. The position is saved on every
+            // close.
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel                            = true;
+                this.Hide();
+            }
         }
 
 
@@ -161,11 +167,11 @@ namespace NorvoLix
                                 // tooltip turns them back into 0/1. For example, SitF is plotted
                                 // at -30 when off and at -25 when on, so anything above -30 reads
                                 // as "1". The thresholds must match the offsets used in AddItem.
-                                if (results[0].Series.Name == this._LocalizedStrings["Chart_SitF"])
+                                if (r.Series.Name == this._LocalizedStrings["Chart_SitF"])
                                     labelYW = point.YValues[0] > -30 ? "1" : "0";
-                                else if (results[0].Series.Name == this._LocalizedStrings["Chart_SitT"])
+                                else if (r.Series.Name == this._LocalizedStrings["Chart_SitT"])
                                     labelYW = point.YValues[0] > -40 ? "1" : "0";
-                                else if (results[0].Series.Name == this._LocalizedStrings["Chart_SitS"])
+                                else if (r.Series.Name == this._LocalizedStrings["Chart_SitS"])
                                     labelYW = point.YValues[0] > -50 ? "1" : "0";
                                 else
                                     labelYW = point.YValues[0].ToString("0.0", System.Globalization.CultureInfo.InvariantCulture);
@@ -254,7 +260,7 @@ namespace NorvoLix
             this.chartObject.Titles.Clear();
 
             //titles
-            Font chartFont                                  = new Font("Lucida Console", 8.5f,  System.Drawing.FontStyle.Regular);
+            Font chartFont                                  = _TitleFont;
             // Labels are padded to 20 characters in the monospaced Lucida Console font, so the
             // customer, unit and serial values line up in one column.
             Title customer                                  = new Title((this._LocalizedStrings["Chart_Customer"] + ":").PadRight(20, ' ') + customerName);
@@ -315,12 +321,12 @@ namespace NorvoLix
         public void ChangeMeasureUnit()
         {
             // The limits are only redrawn when the chosen scale actually differs from the one the
-            // chart was built with.
+            // chart was built with; the new scale is recorded first, as SetLimits reads it.
             if (_IsCelsius != DeviceInfo.IsCelsius)
             {
-                SetLimits();
-
                 _IsCelsius                          = DeviceInfo.IsCelsius;
+
+                SetLimits();
             }
         }
 

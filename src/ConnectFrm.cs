@@ -112,10 +112,11 @@ namespace NorvoLix
             }
 
             // An already opened connection counts as success. The form stays open while
-            // download-all, write or logging work is still to come.
+            // download-all, clear-all, write or logging work is still to come.
             if ((arg.Result == DeviceProtocol.enRC.HAL_CONNECTION_ESTABLISHED) || (arg.Result == DeviceProtocol.enRC.HAL_CONNECTION_ALREADY_OPENED))
             {
                 if ((_DownloadAll == false) &&
+                    (_ClearAll == false) &&
                     (_Write == false) &&
                     (_LoggingInfo == null))
                 {

@@ -292,7 +292,7 @@ namespace NorvoLix
                 cbError.Checked = false;
                 writeSettings = true;
             }
-            if (string.IsNullOrEmpty(Configuration.GetGeneralKey("MeasurmentCbError")) == false)
+            if (string.IsNullOrEmpty(Configuration.GetGeneralKey("MeasurmentCbDoorOpen")) == false)
             {
                 cbDoorOpen.Checked = Convert.ToInt32(Configuration.GetGeneralKey("MeasurmentCbDoorOpen")) == 0 ? false : true;
             }
@@ -301,7 +301,7 @@ namespace NorvoLix
                 cbDoorOpen.Checked = false;
                 writeSettings = true;
             }
-            if (string.IsNullOrEmpty(Configuration.GetGeneralKey("MeasurmentCbError")) == false)
+            if (string.IsNullOrEmpty(Configuration.GetGeneralKey("MeasurmentCbSetPointReached")) == false)
             {
                 cbSetPointReached.Checked = Convert.ToInt32(Configuration.GetGeneralKey("MeasurmentCbSetPointReached")) == 0 ? false : true;
             }

@@ -478,7 +478,7 @@ namespace NorvoLix
 
         /// <summary>
         /// OK with no group flagged is success; everything is downloaded again afterwards so the
-        /// cleared values show.
+        /// cleared values show, in the connect window that stays open from the delete on.
         /// </summary>
         private void OnCleanHistoryResult(object sender, CleanHistoryResultArg arg)
         {
@@ -488,7 +488,7 @@ namespace NorvoLix
                 MessageBox.Show(LocalizedStrings.Get("Delete_Done"), LocalizedStrings.Get("Delete_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             else
                 MessageBox.Show(LocalizedStrings.Get("Delete_Failed") + " (" + arg.Result + ", " + arg.Raeson + ").", LocalizedStrings.Get("Delete_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-            ConnectAndDownload();
+            _DeviceProtocolIstance.AddDownLoadAllCommand(Configuration.GetCurrentPort());
         }
 
         private void OnDeviceInfoUpdated(object sender, EventArgs arg)

@@ -712,6 +712,7 @@ namespace NorvoLix
 
                 ConnectFrm frm = new ConnectFrm(Configuration.GetCurrentPort(), false, false, true, null);
                 frm.ShowDialog();
+                frm.Dispose();
                 this.btDefault.Enabled = true;
                 this.btWrite.Enabled = true;
             }
@@ -749,11 +750,11 @@ namespace NorvoLix
                 if (this._CurrentInfo[s] != this._OriginalInfo[s] || force)
                 {
                     this._CurrentInfo[s] = this._OriginalInfo[s];
-                    // Disabled combos get no selection, but the working copy still takes the
-                    // device value.
+                    // Disabled combos get no selection, nor does a mode the combo does not list, but
+                    // the working copy still takes the device value.
                     if(this._SignalligCbs[s].Enabled)
                     {
-                        this._SignalligCbs[s].SelectedIndex = (int)this._CurrentInfo[s];
+                        this._SignalligCbs[s].SelectedIndex = (int)this._CurrentInfo[s] < this._SignalligCbs[s].Items.Count ? (int)this._CurrentInfo[s] : -1;
                     }
                     else
                     {

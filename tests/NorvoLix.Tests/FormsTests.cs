@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -47,6 +49,52 @@ namespace NorvoLix.Tests
                     : name == "AirComfortFrm" ? new AirComfortFrm((AirComfortInfo)main.CurrentDeviceInfo, main)
                     : (Form)new StandardComfortFrm((StandardComfortInfo)main.CurrentDeviceInfo, main);
                 ShowsItsTexts(form);
+            }
+        }
+
+        /// <summary>
+        /// Enter takes a typed whole number, the nearest limit for one beyond them, and nothing
+        /// else; text set by the form (as after a write) is not marked as typed.
+        /// </summary>
+        [Fact]
+        public void Set_point_editor_takes_enter_within_its_limits()
+        {
+            using (var window = new Ui.Window(AirComfortInfo.ModelType))
+            {
+                MainFormProxy main = window.Form;
+                Form form = new AirComfortFrm((AirComfortInfo)main.CurrentDeviceInfo, main);
+                form.Show();
+                AnalogValue h2 = Ui.Find<AnalogValue>(form, "avH2");
+                TextBox text = Ui.Find<TextBox>(h2, "tbVal");
+                MethodInfo keyPress = typeof(AnalogValue).GetMethod("tbVal_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                text.Text = "abc";
+                keyPress.Invoke(h2, new object[] { text, new KeyPressEventArgs('\r') });
+                Assert.Equal(Color.Red, text.ForeColor);
+                text.Text = "99";
+                keyPress.Invoke(h2, new object[] { text, new KeyPressEventArgs('\r') });
+                Assert.Equal(new object[] { 15, "15", Color.Black }, new object[] { h2.Value, text.Text, text.ForeColor });
+                h2.Value = 12;
+                Assert.Equal(Color.Black, text.ForeColor);
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// A configuration written before the door-open and set-point keys existed gets them.
+        /// </summary>
+        [Fact]
+        public void Monitoring_form_adds_the_keys_an_older_configuration_lacks()
+        {
+            Configuration.SetGeneralKey("MeasurmentCbError", "1");
+            Configuration.SetGeneralKey("MeasurmentCbDoorOpen", "");
+            Configuration.SetGeneralKey("MeasurmentCbSetPointReached", "");
+            using (var window = new Ui.Window(AirComfortInfo.ModelType))
+            {
+                new LongTermMonitoringFrm(window.Form).Dispose();
+
+                Assert.Equal("0", Configuration.GetGeneralKey("MeasurmentCbDoorOpen"));
+                Assert.Equal("0", Configuration.GetGeneralKey("MeasurmentCbSetPointReached"));
             }
         }
 

@@ -160,7 +160,10 @@ namespace NorvoLix.Tests
             using (var window = new Ui.Window(AirComfortInfo.ModelType))
             {
                 Download(window);
+                Ui.Answered.Clear();
                 window.Form.DeleteHistory(true, true, true);
+                // the connect window stays until the delete is done and told
+                Assert.Equal(new[] { LocalizedStrings.Get("Delete_Caption") }, Ui.Answered);
                 Ui.PumpUntil(() => Column(window.Form, "dgLog", 1).Length == 0);
 
                 Assert.All(Column(window.Form, "dgCounters", 1), value => Assert.Equal("0", value));
@@ -266,6 +269,22 @@ namespace NorvoLix.Tests
                 Assert.Equal(new[] { -50.0, -50.0 }, chart.Series[LocalizedStrings.Get("Chart_SitS")].Points.Select(pt => pt.YValues[0]));
                 Assert.Equal(t0.ToOADate(), sensor.Points[0].XValue);
                 Assert.Equal(model == "air" ? 4 : 7, chart.Series.Count);
+            }
+        }
+
+        /// <summary>
+        /// A unit read back in Fahrenheit gives the chart the Fahrenheit range.
+        /// </summary>
+        [Fact]
+        public void Chart_takes_the_range_of_the_unit_scale()
+        {
+            using (var window = new Ui.Window(AirComfortInfo.ModelType))
+            {
+                window.Form.CurrentDeviceInfo.Parameters["AIR_MEASUREUNIT"].Val = 1;
+                window.Form.CurrentDeviceInfo.Updated();
+                Application.DoEvents();
+
+                Assert.Equal(200, ChartOf(window).ChartAreas[0].AxisY.Maximum);
             }
         }
 
