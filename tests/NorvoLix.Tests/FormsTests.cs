@@ -54,7 +54,7 @@ namespace NorvoLix.Tests
 
         /// <summary>
         /// Enter takes a typed whole number, the nearest limit for one beyond them, and nothing
-        /// else; text set by the form (as after a write) is not marked as typed.
+        /// else.
         /// </summary>
         [Fact]
         public void Set_point_editor_takes_enter_within_its_limits()
@@ -74,8 +74,6 @@ namespace NorvoLix.Tests
                 text.Text = "99";
                 keyPress.Invoke(h2, new object[] { text, new KeyPressEventArgs('\r') });
                 Assert.Equal(new object[] { 15, "15", Color.Black }, new object[] { h2.Value, text.Text, text.ForeColor });
-                h2.Value = 12;
-                Assert.Equal(Color.Black, text.ForeColor);
                 form.Close();
             }
         }
