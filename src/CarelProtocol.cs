@@ -222,14 +222,14 @@ namespace NorvoLix
                     }
                     break;
                 // Single digital value: the character at 4 must be '0' or '1'. It updates both the
-                // bit table and the byte slot that holds the bit.
+                // bit table and its bit in the byte slot that holds it.
                 case 'D': //STATO DI UNA VARIABILE DIGITALE =  = XXXXXXXXXXXXXXXX
                     v = (short)(s[4] - '0');
                     if (((v == 0) || (v == 1)) && index < MAX_VAR)
                     {
-                        // Bits 1-8 map to byte slot 1, bits 9-16 to slot 2 ((index-1)/8+1). Index
-                        // 9 goes to slot 2.
-                        _Db.sh_digitali[((index - 1) / 8) + 1] = v;
+                        // Bits 1-8 map to byte slot 1, bits 9-16 to slot 2 ((index-1)/8+1), least
+                        // significant first. Index 9 is bit 0 of slot 2; the slot's other bits stay.
+                        _Db.sh_digitali[((index - 1) / 8) + 1] = (short)((_Db.sh_digitali[((index - 1) / 8) + 1] & ~(1 << ((index - 1) % 8))) | (v << ((index - 1) % 8)));
                         _Db.bool_digitali[((index - 1) / 8) + 1] = true;
                         _Db.sh_digitali_bit[index] = v;
                         _Db.bool_digitali_bit[index] = true;
@@ -365,13 +365,12 @@ namespace NorvoLix
                         v = AsciiHex(s[5], s[6]);
                         _Db.sh_interi[8] = v;
                         v = AsciiHex(s[7], s[8]);
-                        // Keeps bits 0-2 of the stored byte, adds the new value, then keeps only
-                        // bits 3-7 of the result.
-                        _Db.sh_digitali[4] = (short)(((_Db.sh_digitali[4] & 0x07) + v) & 0xF8);
+                        // Keeps bits 0-2 of the stored byte and takes bits 3-7 from the new value.
+                        _Db.sh_digitali[4] = (short)((_Db.sh_digitali[4] & 0x07) | (v & 0xF8));
                         v = AsciiHex(s[9], s[10]);
-                        // Keeps bits 5-6 of the stored byte, adds the new value, then masks with
-                        // 0x9F, which clears bits 5-6.
-                        _Db.sh_digitali[5] = (short)(((_Db.sh_digitali[5] & 0x60) + v) & 0x9F);
+                        // Keeps bits 5-6 of the stored byte and takes the other bits from the new
+                        // value.
+                        _Db.sh_digitali[5] = (short)((_Db.sh_digitali[5] & 0x60) | (v & 0x9F));
                     }
                     break;
                 // Extended form of 'K': a sub-code at position 3, then the same four bytes shifted
@@ -401,7 +400,7 @@ namespace NorvoLix
                                 rc = enDecRC.DECODE_ERROR;
                                 break;
                         }
-                        rc = enDecRC.DECODE_OK;
+                        // An unknown sub-code has set the error, which skips the check and the store.
                         for (int i = 4; (i <= 16) && (rc == enDecRC.DECODE_OK); i++)
                         {
                             if (i == 12)
@@ -419,9 +418,9 @@ namespace NorvoLix
                             v = AsciiHex(s[6], s[7]);
                             _Db.sh_interi[8] = v;
                             v = AsciiHex(s[8], s[9]);
-                            _Db.sh_digitali[4] = (short)(((_Db.sh_digitali[4] & 0x07) + v) & 0xF8);
+                            _Db.sh_digitali[4] = (short)((_Db.sh_digitali[4] & 0x07) | (v & 0xF8));
                             v = AsciiHex(s[10], s[11]);
-                            _Db.sh_digitali[5] = (short)(((_Db.sh_digitali[5] & 0x60) + v) & 0x9F);
+                            _Db.sh_digitali[5] = (short)((_Db.sh_digitali[5] & 0x60) | (v & 0x9F));
                         }
                     }
                     break;
@@ -601,6 +600,8 @@ namespace NorvoLix
 
             do //retry loop
             {
+                // A frame found on an earlier pass cut the buffer to its size.
+                Array.Resize(ref rxAskBuffer, BUFF_SIZE);
                 Array.Clear(rxAskBuffer, 0, rxAskBuffer.Length);
                 rxCnt = 0;
                 rc = enSendRC.SEND_CAR_OK;
@@ -669,7 +670,7 @@ namespace NorvoLix
                                     // A frame counts as complete only once both checksum
                                     // characters after ETX have arrived. It is then moved to the
                                     // start of the buffer and the buffer is cut to its size.
-                                    if (endPos > sp && endPos < rxCnt && endPos + 2 <= rxCnt && endPos + 2 < rxAskBuffer.Length)
+                                    if (endPos > sp && endPos < rxCnt && endPos + 2 < rxCnt && endPos + 2 < rxAskBuffer.Length)
                                     {  //primo frame completo di CSKM
                                         Array.Copy(rxAskBuffer, sp, rxAskBuffer, 0, endPos - sp + 1 + 2);
                                         Array.Resize(ref rxAskBuffer, endPos - sp + 1 + 2);
@@ -863,19 +864,19 @@ namespace NorvoLix
                 var endPos = Array.IndexOf(_rxBuffer, C_ETX);
                 // As in SendCarel, the frame is complete only when both checksum characters after
                 // ETX are buffered.
-                if (endPos > 0 && endPos < _rxBufferCount && endPos + 2 <= _rxBufferCount)
+                if (endPos > sp && endPos < _rxBufferCount && endPos + 2 < _rxBufferCount)
                 {  //primo frame completo di CSKM
-                    rxMsg = new byte[endPos + 2];
-                    Array.Copy(_rxBuffer, sp, rxMsg, 0, Math.Min(endPos + 2, _rxBuffer.Length - sp));
+                    rxMsg = new byte[endPos - sp + 3];
+                    Array.Copy(_rxBuffer, sp, rxMsg, 0, rxMsg.Length);
+                    // The frame leaves the buffer with the bytes before it, whatever its checksum,
+                    // and parsing continues with what remains.
+                    var consumed = endPos + 3;
+                    Array.Copy(_rxBuffer, consumed, _rxBuffer, 0, _rxBufferCount - consumed);
+                    _rxBufferCount -= consumed;
                     if (CheckSum(rxMsg) == enCksRC.CHECK_OK)
                     {
                         return enRecRC.RECE_OK;
                     }
-                    // A frame with a bad checksum is dropped together with the bytes after ETX,
-                    // and parsing continues with what remains.
-                    var consumed = Math.Min(endPos + 3, _rxBufferCount);
-                    Array.Copy(_rxBuffer, consumed, _rxBuffer, 0, _rxBufferCount - consumed);
-                    _rxBufferCount -= consumed;
                 }
             }
             else
@@ -890,8 +891,10 @@ namespace NorvoLix
                         rxMsg = new byte[2];
                         rxMsg[0] = _rxBuffer[sp];
                         rxMsg[1] = _rxBuffer[sp + 1];
-                        Array.Copy(_rxBuffer, sp + 1, _rxBuffer, 0, Math.Min(2, _rxBuffer.Length - sp - 1));
-                        _rxBufferCount -= 2;
+                        // The pair leaves the buffer with the bytes before it; the rest moves to the
+                        // front.
+                        Array.Copy(_rxBuffer, sp + 2, _rxBuffer, 0, _rxBufferCount - sp - 2);
+                        _rxBufferCount -= sp + 2;
                         return enRecRC.RECE_OK;
                     }
                 }
@@ -976,8 +979,8 @@ namespace NorvoLix
         {
             enRdfRC rc = enRdfRC.RFLAG_OK;
             if (_SerialPortHandle == null || _SerialPortHandle.IsOpen == false) return (enRdfRC.RFLAG_ERROR2);
-            // The range must end below MAX_VAR: indice 190 with numvar 10 is rejected.
-            if ((indice >= MAX_VAR || indice + numvar >= MAX_VAR))
+            // The range must end within MAX_VAR: indice 190 with numvar 10 is accepted, 191 is not.
+            if ((indice >= MAX_VAR || indice + numvar > MAX_VAR))
                 return enRdfRC.RFLAG_ERROR4;
 
             lock (_LockObject)

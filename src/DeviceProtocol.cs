@@ -265,8 +265,9 @@ namespace NorvoLix
             }
             catch (Exception exc)
             {
-                // Any exception ends the loop for good. Commands queued after that are never
-                // processed; only the message is kept.
+                // An exception outside a command (the enquiry on a lost line) ends the loop for
+                // good; only the message is kept. A command's own exception is handled in
+                // ProcessCommands.
                 _ThreadException = exc.Message;
             }
         }
@@ -282,56 +283,107 @@ namespace NorvoLix
                 if (!_CommandQueue.TryDequeue(out cmd))
                     break;
 
-                switch (cmd.Code)
+                try
                 {
-                    case DeviceProtocolCommand.enCommand.CONNECT:
-                        {
-                            DeviceProtocolCommand_Connect cmdConnect = (DeviceProtocolCommand_Connect)cmd;
-                            ConnectAndGetInfo(cmdConnect.SerialPortName);
-                        }
-                        break;
-                    case DeviceProtocolCommand.enCommand.DISCONNECT:
-                        {
-                            Disconnect();
-                        }
-                        break;
-                    case DeviceProtocolCommand.enCommand.DOWNLOADPARAMETERS:
-                        {
-                            DownloadParameters();
-                        }
-                        break;
-                    case DeviceProtocolCommand.enCommand.DOWNLOADALARMSWARNINGSLOG:
-                        {
-                            DownloadAlarmsWarningLog();
-                        }
-                        break;
-                    case DeviceProtocolCommand.enCommand.DOWNLOADHISTORY:
-                        {
-                            DownloadRuntime();
-                        }
-                        break;
-                    case DeviceProtocolCommand.enCommand.DOWNLOADALL:
-                        {
-                            DownloadAll();
-                        }
-                        break;
-                    case DeviceProtocolCommand.enCommand.UPLOADPARAMETERS:
-                        {
-                            DeviceProtocolCommand_UploadParameters cmdUploadParameters = (DeviceProtocolCommand_UploadParameters)cmd;
-                            UploadParameters(cmdUploadParameters.Parameters);
-                        }
-                        break;
-                    case DeviceProtocolCommand.enCommand.CLEARHISTORY:
-                        {
-                            DeviceProtocolCommand_ClearHistory cmdClearHistory = (DeviceProtocolCommand_ClearHistory)cmd;
-                            ClearHistory(cmdClearHistory.Stats, cmdClearHistory.History, cmdClearHistory.Temporary);
-                        }
-                        break;
+                    switch (cmd.Code)
+                    {
+                        case DeviceProtocolCommand.enCommand.CONNECT:
+                            {
+                                DeviceProtocolCommand_Connect cmdConnect = (DeviceProtocolCommand_Connect)cmd;
+                                ConnectAndGetInfo(cmdConnect.SerialPortName);
+                            }
+                            break;
+                        case DeviceProtocolCommand.enCommand.DISCONNECT:
+                            {
+                                Disconnect();
+                            }
+                            break;
+                        case DeviceProtocolCommand.enCommand.DOWNLOADPARAMETERS:
+                            {
+                                DownloadParameters();
+                            }
+                            break;
+                        case DeviceProtocolCommand.enCommand.DOWNLOADALARMSWARNINGSLOG:
+                            {
+                                DownloadAlarmsWarningLog();
+                            }
+                            break;
+                        case DeviceProtocolCommand.enCommand.DOWNLOADHISTORY:
+                            {
+                                DownloadRuntime();
+                            }
+                            break;
+                        case DeviceProtocolCommand.enCommand.DOWNLOADALL:
+                            {
+                                DownloadAll();
+                            }
+                            break;
+                        case DeviceProtocolCommand.enCommand.UPLOADPARAMETERS:
+                            {
+                                DeviceProtocolCommand_UploadParameters cmdUploadParameters = (DeviceProtocolCommand_UploadParameters)cmd;
+                                UploadParameters(cmdUploadParameters.Parameters);
+                            }
+                            break;
+                        case DeviceProtocolCommand.enCommand.CLEARHISTORY:
+                            {
+                                DeviceProtocolCommand_ClearHistory cmdClearHistory = (DeviceProtocolCommand_ClearHistory)cmd;
+                                ClearHistory(cmdClearHistory.Stats, cmdClearHistory.History, cmdClearHistory.Temporary);
+                            }
+                            break;
 
-                    default:
-                        break;
+                        default:
+                            break;
+                    }
+                }
+                catch (Exception exc)
+                {
+                    // A command that throws ends with its own failed result, so whoever waits for
+                    // it goes on, and the commands queued after it still run.
+                    _ThreadException = exc.Message;
+                    RaiseFailedResult(cmd.Code);
                 }
 
+            }
+        }
+        /// <summary>
+        /// The failed result of each command, for a command that threw.
+        /// </summary>
+        private void RaiseFailedResult(DeviceProtocolCommand.enCommand code)
+        {
+            switch (code)
+            {
+                case DeviceProtocolCommand.enCommand.CONNECT:
+                    if (OnConnectResult != null)
+                        OnConnectResult(this, new ConnectResultArg(enRC.HAL_CONNECTION_ERROR));
+                    break;
+                case DeviceProtocolCommand.enCommand.DISCONNECT:
+                    if (OnDisConnectResult != null)
+                        OnDisConnectResult(this, new DisConnectResultArg(enRC.HAL_CONNECTION_ERROR));
+                    break;
+                case DeviceProtocolCommand.enCommand.DOWNLOADPARAMETERS:
+                    if (OnDownloadParametersResult != null)
+                        OnDownloadParametersResult(this, new DownloadParametersResultArg(enDownloadParametersRC.FAILED));
+                    break;
+                case DeviceProtocolCommand.enCommand.DOWNLOADALARMSWARNINGSLOG:
+                    if (OnDownloadAlarmsWarningsResult != null)
+                        OnDownloadAlarmsWarningsResult(this, new DownloadAlarmsWarningsResultArg(enDownloadAlarmsWarningsRC.HAL_FAILED));
+                    break;
+                case DeviceProtocolCommand.enCommand.DOWNLOADHISTORY:
+                    if (OnDownloadRuntimeResult != null)
+                        OnDownloadRuntimeResult(this, new DownloadRuntimeResultArg(enDownloadRuntimeRC.HAL_FAILED));
+                    break;
+                case DeviceProtocolCommand.enCommand.DOWNLOADALL:
+                    if (OnDownloadAllResult != null)
+                        OnDownloadAllResult(this, new DownloadAllResultArg(enDownloadAllRC.HAL_FAILED));
+                    break;
+                case DeviceProtocolCommand.enCommand.UPLOADPARAMETERS:
+                    if (OnUploadParametersResult != null)
+                        OnUploadParametersResult(this, new UploadParametersResultArg(enUploadParametersRC.FAILED));
+                    break;
+                case DeviceProtocolCommand.enCommand.CLEARHISTORY:
+                    if (OnCleanHistoryResult != null)
+                        OnCleanHistoryResult(this, new CleanHistoryResultArg(enCleanHistoryRC.FAILED, 0, 0, 0));
+                    break;
             }
         }
         #region CONNECT
@@ -424,8 +476,8 @@ namespace NorvoLix
         }
         /// <summary>
         /// Resets the flags for every entry, then polls until each key has been read at least once.
-        /// Entries already read keep being overwritten on later passes. There is no time limit;
-        /// only a lost connection ends it early, and that returns false.
+        /// Entries already read keep being overwritten on later passes. A lost connection, or no
+        /// new entry for CONNECTION_TIMEOUT_MS, ends it early, and that returns false.
         /// </summary>
         private bool Collect(DeviceDataEntryMap col, enSendProgressType type,int minProgress = 0, int maxProgress = 100)
         {
@@ -437,6 +489,7 @@ namespace NorvoLix
                 ResetFlag(TraslateVarType(pair.Value.Type), pair.Value.Index, 1);
             }
             SendProgressEvent(type, minProgress);
+            System.DateTime lastRead = System.DateTime.Now;
 
 
             //LOOP on parameters to be read
@@ -466,6 +519,7 @@ namespace NorvoLix
                 }
                 if (keyFound)
                 {
+                    lastRead = System.DateTime.Now;
                     // Progress is spread over minProgress..maxProgress with integer division. For
                     // example, with 11 entries, 4 read and a range of 33..67, it is (4 * 34) / 11
                     // + 33 = 12 + 33 = 45. It is raised only in passes where a new key arrived.
@@ -473,7 +527,7 @@ namespace NorvoLix
                     SendProgressEvent(type, progress);
                 }
                 bool connected = RetriggerConnection();
-                if (!connected)
+                if (!connected || (System.DateTime.Now - lastRead).TotalMilliseconds > CONNECTION_TIMEOUT_MS)
                 {
                     return false;
                 }
@@ -788,8 +842,9 @@ namespace NorvoLix
                 return enRC.HAL_GETHARDWAREINFO_ERROR;
             }
 
-            HardwareId = (uint)HD_A;
-            FirmwareVersion = (uint)HD_B;
+            // The registers are 16-bit words, taken unsigned as Collect does.
+            HardwareId = (uint)(HD_A & 0xFFFF);
+            FirmwareVersion = (uint)(HD_B & 0xFFFF);
 
             return enRC.HAL_GETHARDWAREINFO_OK;
         }
@@ -978,7 +1033,7 @@ namespace NorvoLix
             foreach (KeyValuePair<string, DeviceDataEntry> pair in _Temperatures)
             {
                 // Temperature Index 2000 maps to temp[5], and 2005 to temp[10], the last position
-                // in the window. Any Index outside 2000..2005 throws and ends the worker thread.
+                // in the window. Any Index outside 2000..2005 throws and fails the command.
                 int i = pair.Value.Index - 2000;
                 pair.Value.Val = temp[i + 5];
             }

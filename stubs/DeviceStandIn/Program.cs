@@ -137,8 +137,12 @@ namespace DeviceStandIn
                     if (rx.Count < 2) return;
                     if (rx[1] == '1')
                     {
+                        // The last checksum character follows a moment later: on a slow line a
+                        // frame reaches the host in pieces.
                         byte[] frame = DataFrame(_FrameTypes[_Rotation], _FrameCounts[_Rotation]);
-                        Send(port, frame, frame.Length);
+                        Send(port, frame, frame.Length - 1);
+                        System.Threading.Thread.Sleep(30);
+                        Send(port, new[] { frame[frame.Length - 1] }, 1);
                     }
                     rx.RemoveRange(0, 2);
                 }

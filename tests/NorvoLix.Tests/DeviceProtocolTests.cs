@@ -131,6 +131,27 @@ namespace NorvoLix.Tests
             Assert.Equal(new uint[] { 8, 1, 10, 2, 1, 1, 17 }, _Protocol.ErrorWarningLog.Select(e => e.SystemCode));
         }
 
+        /// <summary>
+        /// A counter the unit's windows do not hold makes the runtime download throw: the
+        /// download fails on its own and the next command still runs.
+        /// </summary>
+        [Fact]
+        public void Command_that_throws_fails_and_the_next_one_runs()
+        {
+            Connect();
+            var info = new AirComfortInfo();
+            info.ErrorWarningCounters.Add("AIR_A99", new DeviceDataEntry("AIR_A99", DeviceDataEntry.enDataType.Integer, 1030, 0));
+            _Protocol.Parameters = info.Parameters;
+            _Protocol.ErrorWarningCounters = info.ErrorWarningCounters;
+            _Protocol.Temperatures = info.Temperatures;
+            _Protocol.OperationTimes = info.OperationTimes;
+            _Protocol.AddDownLoadAllCommand(Port);
+            Assert.Equal(DeviceProtocol.enDownloadAllRC.HAL_FAILED, Wait<DownloadAllResultArg>().Result);
+
+            _Protocol.AddReadParametersCommand();
+            Assert.Equal(DeviceProtocol.enDownloadParametersRC.OK, Wait<DownloadParametersResultArg>().Result);
+        }
+
         [Fact]
         public void WriteParameters_ReadBackGivesTheNewValues()
         {
