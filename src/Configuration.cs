@@ -108,8 +108,7 @@ namespace NorvoLix
 
 		/// <summary>
 		/// Missing keys leave their fields at zero. A zero width or height counts as no stored
-		/// position and returns null, but the empty box stays cached, so later calls return it
-		/// instead of null.
+		/// position and returns null, on every call.
 		/// </summary>
 		public static BoundBox GetMainFrameRect()
 		{
@@ -137,7 +136,10 @@ namespace NorvoLix
 					_MainFrameRect.dim.Height = System.Convert.ToInt32(cle.Value, CultureInfo.InvariantCulture);
 
 				if (_MainFrameRect.IsEmpty())
+				{
+					_MainFrameRect = null;
 					return null;
+				}
 			}
 
 			return _MainFrameRect;
@@ -202,7 +204,10 @@ namespace NorvoLix
 					_ChartFrameRect.dim.Height = System.Convert.ToInt32(cle.Value, CultureInfo.InvariantCulture);
 
 				if (_ChartFrameRect.IsEmpty())
+				{
+					_ChartFrameRect = null;
 					return null;
+				}
 			}
 
 			return _ChartFrameRect;
@@ -364,7 +369,10 @@ namespace NorvoLix
 					_AirComfortRect.dim.Height = System.Convert.ToInt32(cle.Value, CultureInfo.InvariantCulture);
 
 				if (_AirComfortRect.IsEmpty())
+				{
+					_AirComfortRect = null;
 					return null;
+				}
 			}
 
 			return _AirComfortRect;
@@ -424,7 +432,10 @@ namespace NorvoLix
 					_StandardComfortRect.dim.Height = System.Convert.ToInt32(cle.Value, CultureInfo.InvariantCulture);
 
 				if (_StandardComfortRect.IsEmpty())
+				{
+					_StandardComfortRect = null;
 					return null;
+				}
 			}
 
 			return _StandardComfortRect;
@@ -506,7 +517,10 @@ namespace NorvoLix
 					_LongTermMonitoringRect.dim.Height = System.Convert.ToInt32(cle.Value, CultureInfo.InvariantCulture);
 
 				if (_LongTermMonitoringRect.IsEmpty())
+				{
+					_LongTermMonitoringRect = null;
 					return null;
+				}
 			}
 
 			return _LongTermMonitoringRect;

@@ -173,6 +173,8 @@ namespace NorvoLix
             public Temperature(string key, uint index, string description, string measureUnit, double value, bool updated) :
                 base(key, enDataType.Analog, (int)index, (uint)(value * 10.0))
             {
+                Description = description;
+                MeasureUnit = measureUnit;
                 Updated = updated;
             }
 
@@ -272,6 +274,15 @@ namespace NorvoLix
             OperationTimes = new DeviceDataEntryMap();
             foreach (var time in src.OperationTimes)
                 OperationTimes.Add(time.Key, time.Value);
+
+            StateParameters = new DeviceDataEntryMap();
+            foreach (var state in src.StateParameters)
+                StateParameters.Add(state.Key, state.Value);
+
+            Customer = src.Customer;
+            SerialNumber = src.SerialNumber;
+            Unit = src.Unit;
+            LastDownload = src.LastDownload;
 
             // This throws if any of the src Edit_ dictionaries is null, because the base
             // constructor does not create them.

@@ -225,11 +225,13 @@ namespace NorvoLix
         //------------------------------------------------------------------------------
         public void Start()
         {
-            // A second Start while a run is active is ignored.
+            // A second Start while a run is active is ignored; after a run has ended a new one
+            // starts with no stop request.
             if (_ThreadHandle != null)
             {
                 return;
             }
+            _StopRequest = false;
             _ThreadHandle = new Thread(Execute);
             _ThreadHandle.Start();
         }
@@ -237,8 +239,9 @@ namespace NorvoLix
         public void Stop(bool wait = false)
         {
             // Without wait the flag is only set. The worker notices it within about 20 ms, raises
-            // ScheduleComplete and clears the handle itself.
-            if ((_ThreadHandle == null) || (_StopRequest))
+            // ScheduleComplete and clears the handle itself, so the handle is taken once here.
+            Thread handle = _ThreadHandle;
+            if ((handle == null) || (_StopRequest))
             {
                 return;
             }
@@ -247,7 +250,7 @@ namespace NorvoLix
             {
                 // Join must not be called from a ScheduleComplete handler, because that handler
                 // runs on the worker thread and would wait on itself.
-                _ThreadHandle.Join();
+                handle.Join();
                 _ThreadHandle = null;
             }
         }

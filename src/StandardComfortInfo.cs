@@ -431,14 +431,13 @@ namespace NorvoLix
 		#region Constructors
 		public StandardComfortInfo()
 		{
-			// These setters return without writing while STD_OPTIONS is not yet in Parameters.
-			AlarmRelay = enAlarmRelay.NormallyOff;
-			PasswordOffset = enPasswordOffset.PO_0;
-
 			// The fourth argument is the initial value and must agree with Default(). The third is
 			// the address read and written through the protocol.
 			Parameters.Add("STD_MEASUREUNIT", new DeviceDataEntry("STD_MEASUREUNIT", DeviceDataEntry.enDataType.Digital, 1, 0));
 			Parameters.Add("STD_OPTIONS", new DeviceDataEntry("STD_OPTIONS", DeviceDataEntry.enDataType.Integer, 23, 0));
+			// These setters write into STD_OPTIONS, so they come once it is in Parameters.
+			AlarmRelay = enAlarmRelay.NormallyOff;
+			PasswordOffset = enPasswordOffset.PO_0;
 			Parameters.Add("STD_MSADDRESS", new DeviceDataEntry("STD_MSADDRESS", DeviceDataEntry.enDataType.Integer, 3, 0));
 			Parameters.Add("STD_ST", new DeviceDataEntry("STD_ST", DeviceDataEntry.enDataType.Analog, 1, 350));
 			Parameters.Add("STD_H1", new DeviceDataEntry("STD_H1", DeviceDataEntry.enDataType.Analog, 3, 50));

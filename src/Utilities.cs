@@ -65,7 +65,7 @@ namespace NorvoLix
         /// </summary>
         public static double CelsiusToFahrenheit(double tCelsius, double offset = 32.0)
         {
-            return ((tCelsius * 1.8f) + offset);
+            return ((tCelsius * 1.8) + offset);
         }
 
         /// <summary>
