@@ -2,7 +2,8 @@
 // serial line, so the program's serial jobs can run without the hardware. Written from what the
 // program's serial code sends and expects: it announces itself until the host connects, echoes
 // every byte as a two-wire line does, answers connect, disconnect, force and writes with ACK and
-// each enquiry with one data frame of its registers, and keeps the register windows the host reads.
+// each enquiry with one data frame of its registers (its last byte a moment later, as a slow line
+// delivers a frame in pieces), and keeps the register windows the host reads.
 // Started by stubs/device.sh on one end of a socat pseudo-terminal pair.
 using System;
 using System.Collections.Generic;
