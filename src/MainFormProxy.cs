@@ -478,7 +478,8 @@ namespace NorvoLix
 
         /// <summary>
         /// OK with no group flagged is success; everything is downloaded again afterwards so the
-        /// cleared values show, in the connect window that stays open from the delete on.
+        /// cleared values show, in the connect window that stays open from the delete on, or in a
+        /// new one when that has closed.
         /// </summary>
         private void OnCleanHistoryResult(object sender, CleanHistoryResultArg arg)
         {
@@ -488,7 +489,10 @@ namespace NorvoLix
                 MessageBox.Show(LocalizedStrings.Get("Delete_Done"), LocalizedStrings.Get("Delete_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             else
                 MessageBox.Show(LocalizedStrings.Get("Delete_Failed") + " (" + arg.Result + ", " + arg.Raeson + ").", LocalizedStrings.Get("Delete_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-            _DeviceProtocolIstance.AddDownLoadAllCommand(Configuration.GetCurrentPort());
+            if (Application.OpenForms.OfType<ConnectFrm>().Any())
+                _DeviceProtocolIstance.AddDownLoadAllCommand(Configuration.GetCurrentPort());
+            else
+                ConnectAndDownload();
         }
 
         private void OnDeviceInfoUpdated(object sender, EventArgs arg)
