@@ -98,16 +98,16 @@ namespace NorvoLix.Tests
             Assert.Equal(DeviceProtocol.enRC.HAL_CONNECTION_ESTABLISHED, Wait<ConnectResultArg>().Result);
         }
 
-        private AirComfortInfo DownloadAll()
+        private AirComfortInfo DownloadAll(AirComfortInfo info = null, DeviceProtocol.enDownloadAllRC expected = DeviceProtocol.enDownloadAllRC.HAL_OK)
         {
-            var info = new AirComfortInfo();
+            info = info ?? new AirComfortInfo();
             _Protocol.Parameters = info.Parameters;
             _Protocol.ErrorWarningCounters = info.ErrorWarningCounters;
             _Protocol.Temperatures = info.Temperatures;
             _Protocol.OperationTimes = info.OperationTimes;
             _Protocol.StateParameters = info.StateParameters;
             _Protocol.AddDownLoadAllCommand(Port);
-            Assert.Equal(DeviceProtocol.enDownloadAllRC.HAL_OK, Wait<DownloadAllResultArg>().Result);
+            Assert.Equal(expected, Wait<DownloadAllResultArg>().Result);
             return info;
         }
 
@@ -141,12 +141,7 @@ namespace NorvoLix.Tests
             Connect();
             var info = new AirComfortInfo();
             info.ErrorWarningCounters.Add("AIR_A99", new DeviceDataEntry("AIR_A99", DeviceDataEntry.enDataType.Integer, 1030, 0));
-            _Protocol.Parameters = info.Parameters;
-            _Protocol.ErrorWarningCounters = info.ErrorWarningCounters;
-            _Protocol.Temperatures = info.Temperatures;
-            _Protocol.OperationTimes = info.OperationTimes;
-            _Protocol.AddDownLoadAllCommand(Port);
-            Assert.Equal(DeviceProtocol.enDownloadAllRC.HAL_FAILED, Wait<DownloadAllResultArg>().Result);
+            DownloadAll(info, DeviceProtocol.enDownloadAllRC.HAL_FAILED);
 
             _Protocol.AddReadParametersCommand();
             Assert.Equal(DeviceProtocol.enDownloadParametersRC.OK, Wait<DownloadParametersResultArg>().Result);
