@@ -114,9 +114,10 @@ using System.Windows.Forms;
                 // and the next Save tries again.
                 _Updated = false;
             }
-            catch
+            catch (System.Exception ex)
             {
-                return;
+                // The caller goes on as if saved, so the user is told that the changes are not kept.
+                MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
