@@ -308,13 +308,13 @@ namespace NorvoLix
             try
             {
                 inFile = new BinaryReader(System.IO.File.OpenRead(_FileName));
-                byte sangue = inFile.ReadByte();
-                byte misto = inFile.ReadByte();
-                byte fango = inFile.ReadByte();
+                byte label1 = inFile.ReadByte();
+                byte label2 = inFile.ReadByte();
+                byte label3 = inFile.ReadByte();
                 byte reportType = inFile.ReadByte();
 
-                if (sangue == (byte)'R' && misto == (byte)'L'
-                    && fango == (byte)'F' && reportType == 2)
+                if (label1 == (byte)'R' && label2 == (byte)'L'
+                    && label3 == (byte)'F' && reportType == 2)
                 {
                     rlfBuffer = new rlf_buffer();
                     rlfBuffer.Read(inFile);

@@ -53,7 +53,7 @@ namespace NorvoLix
             int itemsCollectionCount;
             RawLogItem itemStructure;
             UInt64 masterTimeInMilliseconds;
-            UInt64 timeFromStartupInMilliseconds;
+            UInt64 timeFromStartupInMinutes;
             int maxBufferSize;
             int bufferCounter;
             int endBufferindex;
@@ -92,7 +92,7 @@ namespace NorvoLix
 
             // The cast keeps only the low 32 bits of TimeFromStartup;
             // FillItemsCollectionFromReload does not cast.
-            timeFromStartupInMilliseconds = (uint)rawLogItemsCollection.TimeFromStartup;
+            timeFromStartupInMinutes = (uint)rawLogItemsCollection.TimeFromStartup;
 
             masterTimeInMilliseconds = (ulong)(rawLogItemsCollection.MasterTime - DateTime.MinValue).TotalMilliseconds;
             // Stops at the end marker or after 270 entries, so a log without a marker cannot cycle
@@ -103,9 +103,9 @@ namespace NorvoLix
                                       bufferCounter++)
             {
                 // A pending gap of 0xFFFF is taken as zero.
-                if (0xFFFF == timeFromStartupInMilliseconds)
+                if (0xFFFF == timeFromStartupInMinutes)
                 {
-                    timeFromStartupInMilliseconds = 0x0000;
+                    timeFromStartupInMinutes = 0x0000;
                 }
 
                 // Code 0x15 entries are not listed; their gap is added to the pending one.
@@ -115,7 +115,7 @@ namespace NorvoLix
                 {
                     /* EventTimestamp = (DeviceStartTime) - (time from startup) */
 
-                    masterTimeInMilliseconds -= timeFromStartupInMilliseconds * (ulong)60000;
+                    masterTimeInMilliseconds -= timeFromStartupInMinutes * (ulong)60000;
 
                     DateTime itemCurrentTime = DateTime.MinValue.AddMilliseconds(masterTimeInMilliseconds);
 
@@ -124,14 +124,14 @@ namespace NorvoLix
 
                     // This entry's gap dates the next, older event, so it must be read after the
                     // subtraction above.
-                    timeFromStartupInMilliseconds = itemStructure.TimeFromOrigin;
+                    timeFromStartupInMinutes = itemStructure.TimeFromOrigin;
 
-                    ComfortErrorWarningItem logItem = new ComfortErrorWarningItem(itemCode, itemCurrentTime, timeFromStartupInMilliseconds);
+                    ComfortErrorWarningItem logItem = new ComfortErrorWarningItem(itemCode, itemCurrentTime, timeFromStartupInMinutes);
                     Add(logItem);
                 }
                 else
                 {
-                    timeFromStartupInMilliseconds += itemStructure.TimeFromOrigin;
+                    timeFromStartupInMinutes += itemStructure.TimeFromOrigin;
                 }
 
                 // Wraps to the last entry so the walk can reach older entries stored after the
@@ -153,9 +153,9 @@ namespace NorvoLix
         {
             RawLogItem itemStructure;
             UInt64 masterTimeInMilliseconds;
-            UInt64 timeFromStartupInMilliseconds;
+            UInt64 timeFromStartupInMinutes;
 
-            timeFromStartupInMilliseconds = rawLogItemsCollection.TimeFromStartup;
+            timeFromStartupInMinutes = rawLogItemsCollection.TimeFromStartup;
 
             masterTimeInMilliseconds = (ulong)(rawLogItemsCollection.MasterTime - DateTime.MinValue).TotalMilliseconds;
 
@@ -166,17 +166,17 @@ namespace NorvoLix
                 if ((UInt32)0x15 != itemStructure.SystemCode)
                 {
                     /* EventTimestamp = (DeviceStartTime) - (time from startup) */
-                    masterTimeInMilliseconds -= timeFromStartupInMilliseconds * (ulong)60000;
+                    masterTimeInMilliseconds -= timeFromStartupInMinutes * (ulong)60000;
                     DateTime logCurrentTime = DateTime.MinValue.AddMilliseconds(masterTimeInMilliseconds);
                     UInt32 logCode = (UInt32)((itemStructure.SystemCode == 0xff) ? 0 : itemStructure.SystemCode);
-                    timeFromStartupInMilliseconds = itemStructure.TimeFromOrigin;
+                    timeFromStartupInMinutes = itemStructure.TimeFromOrigin;
 
-                    ComfortErrorWarningItem logItem = new ComfortErrorWarningItem(logCode, logCurrentTime, timeFromStartupInMilliseconds);
+                    ComfortErrorWarningItem logItem = new ComfortErrorWarningItem(logCode, logCurrentTime, timeFromStartupInMinutes);
                     Add(logItem);
                 }
                 else
                 {
-                    timeFromStartupInMilliseconds += itemStructure.TimeFromOrigin;
+                    timeFromStartupInMinutes += itemStructure.TimeFromOrigin;
                 }
             }
         }

@@ -327,7 +327,7 @@ namespace NorvoLix
                         case DeviceProtocolCommand.enCommand.CLEARHISTORY:
                             {
                                 DeviceProtocolCommand_ClearHistory cmdClearHistory = (DeviceProtocolCommand_ClearHistory)cmd;
-                                ClearHistory(cmdClearHistory.Stats, cmdClearHistory.History, cmdClearHistory.Temporary);
+                                ClearHistory(cmdClearHistory.Stats, cmdClearHistory.History, cmdClearHistory.Temperatures);
                             }
                             break;
 
@@ -1093,8 +1093,8 @@ namespace NorvoLix
                 START_CURRENT_AGE_VALUE = 0xAAAA;
             }
 
-            List<uint> list57 = CollectDataWindow(57, enSendProgressType.None, 0, 100);
-            if (list57 == null)
+            List<uint> windowValues = CollectDataWindow(57, enSendProgressType.None, 0, 100);
+            if (windowValues == null)
             {
                 if (OnDownloadAlarmsWarningsResult != null)
                 {
@@ -1105,7 +1105,7 @@ namespace NorvoLix
 
             // Position 9 of window 57 and the current time are passed to the collection before any
             // log window is read.
-            RawLogItemsCollection alarms_and_warnings = new RawLogItemsCollection(list57[9], System.DateTime.Now);
+            RawLogItemsCollection alarms_and_warnings = new RawLogItemsCollection(windowValues[9], System.DateTime.Now);
 
             bool reached_empty = false;
 
@@ -1117,8 +1117,8 @@ namespace NorvoLix
             // [2j+1] and [2j+2]. That gives at most 270 raw items.
             for (int i = 1; i < 55; i++)
             {
-                list57 = CollectDataWindow(i, enSendProgressType.None, 0, 100);
-                if (list57 == null)
+                windowValues = CollectDataWindow(i, enSendProgressType.None, 0, 100);
+                if (windowValues == null)
                 {
                     if (OnDownloadAlarmsWarningsResult != null)
                     {
@@ -1136,7 +1136,7 @@ namespace NorvoLix
                     // start markers. A window is treated as the end of the log when none of its
                     // five slots is filled. That window is still added to the log below before the
                     // loop stops.
-                    if (list57[(j * 2) + 1] != START_CURRENT_CODE_VALUE && list57[(j * 2) + 1 + 1] != START_CURRENT_AGE_VALUE)
+                    if (windowValues[(j * 2) + 1] != START_CURRENT_CODE_VALUE && windowValues[(j * 2) + 1 + 1] != START_CURRENT_AGE_VALUE)
                     {
                         reached_empty = false;
                         break;
@@ -1145,8 +1145,8 @@ namespace NorvoLix
 
                 for (int j = 0; j < 5; j++)
                 {
-                    uint code = list57[(j * 2) + 1];
-                    uint age = list57[(j * 2) + 1 + 1];
+                    uint code = windowValues[(j * 2) + 1];
+                    uint age = windowValues[(j * 2) + 1 + 1];
                     // The markers are normalized to 255 and 65535, so log items look the same
                     // whatever firmware produced them.
                     if (code == START_CURRENT_CODE_VALUE) code = 255;

@@ -79,21 +79,21 @@ namespace NorvoLix
     {
         public bool Stats { get; private set; }
         public bool History { get; private set; }
-        public bool Temporary { get; private set; }
+        public bool Temperatures { get; private set; }
 
-        public DeviceProtocolCommand_ClearHistory(bool stats, bool history, bool temporary)
+        public DeviceProtocolCommand_ClearHistory(bool stats, bool history, bool temperatures)
             : base(DeviceProtocolCommand.enCommand.CLEARHISTORY)
         {
             this.Stats = stats;
             this.History = history;
-            this.Temporary = temporary;
+            this.Temperatures = temperatures;
         }
 
         /// <summary>
         /// Chains to the main constructor, so Code is always CLEARHISTORY.
         /// </summary>
         public DeviceProtocolCommand_ClearHistory(DeviceProtocolCommand_ClearHistory src)
-            : this(src.Stats, src.History, src.Temporary)
+            : this(src.Stats, src.History, src.Temperatures)
         {
         }
     }

@@ -14,7 +14,7 @@ namespace NorvoLix
         /// </summary>
         public static string Get(string key)
         {
-            string RePos = Resources.ResourceManager.GetString(key);
+            string text = Resources.ResourceManager.GetString(key);
             try
             {
                 if (!string.IsNullOrEmpty(CultureInfo.CurrentCulture.Name) &&
@@ -25,16 +25,16 @@ namespace NorvoLix
                 var rm = new System.Resources.ResourceManager("NorvoLix.Properties.Resources",
                     Assembly.GetExecutingAssembly());
                     if (rm != null)
-                        RePos = rm.GetString(key, CultureInfo.DefaultThreadCurrentCulture);
+                        text = rm.GetString(key, CultureInfo.DefaultThreadCurrentCulture);
                 }
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
             }
-            if (string.IsNullOrEmpty(RePos))
-                RePos = key;
-            return RePos;
+            if (string.IsNullOrEmpty(text))
+                text = key;
+            return text;
         }
     }
 }

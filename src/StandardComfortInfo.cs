@@ -788,12 +788,12 @@ namespace NorvoLix
 			// as triggered. The result is 0 or 1.
 			uint doorTriggered = (StateParameters["STD_DOOR_SWITCH"].Val | ((msAddress & 0x02) >> 1)) & 0x01;
 			// Bit 0 gives the S situation.
-			uint sensor1Error = msAddress & 0x01;
+			uint situationS = msAddress & 0x01;
 			// Because shift binds tighter than &, this reads bit 2 as 0 or 1.
-			uint sensor2Error = (msAddress & 0x04) >> 2& 0x01;
+			uint situationF = (msAddress & 0x04) >> 2& 0x01;
 			retValue.Add("STD_SITUATION_T", new MeasurementEntry("STD_SITUATION_T", doorTriggered));
-			retValue.Add("STD_SITUATION_S", new MeasurementEntry("STD_SITUATION_S", sensor1Error));
-			retValue.Add("STD_SITUATION_F", new MeasurementEntry("STD_SITUATION_F", sensor2Error));
+			retValue.Add("STD_SITUATION_S", new MeasurementEntry("STD_SITUATION_S", situationS));
+			retValue.Add("STD_SITUATION_F", new MeasurementEntry("STD_SITUATION_F", situationF));
 			return retValue;
 		}	// CreateMeasurementItem
 

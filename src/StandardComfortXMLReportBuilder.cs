@@ -110,24 +110,24 @@ namespace NorvoLix
             XmlNode temperaturesNode = xmlDoc.CreateNode(XmlNodeType.Element, "temperatures", "");
             rootNode.AppendChild(temperaturesNode);
 
-            float T = 0;
-            float TC = 0;
+            float maxExtTemp = 0;
+            float minIntTemp = 0;
 
             // Temperatures are read as signed 16-bit values in tenths of a degree. They are
             // divided by 10 only when formatted.
-            T = (short)_Director.Temperatures["STD_EXTMAXTEMP"].Val;
-            TC = (short)_Director.Temperatures["STD_INTMINTEMP"].Val;
+            maxExtTemp = (short)_Director.Temperatures["STD_EXTMAXTEMP"].Val;
+            minIntTemp = (short)_Director.Temperatures["STD_INTMINTEMP"].Val;
 
             // Conversion happens before the division by 10, so the offset is 320 (32.0 degrees in
             // tenths). For example, 250 (25.0 °C) becomes 250 * 1.8 + 320 = 770, shown as "77.0".
             if (useFahrenheit)
             {
-                T = Utilities.CelsiusToFahrenheit(T, 320);
-                TC = Utilities.CelsiusToFahrenheit(TC, 320);
+                maxExtTemp = Utilities.CelsiusToFahrenheit(maxExtTemp, 320);
+                minIntTemp = Utilities.CelsiusToFahrenheit(minIntTemp, 320);
             }
 
-            AddNodeItem(ref temperaturesNode, "temperatureItem", LocalizedStrings.Get("mainForm_lblMaxExtTemp"), (T / 10).ToString("0.0", CultureInfo.InvariantCulture));
-            AddNodeItem(ref temperaturesNode, "temperatureItem", LocalizedStrings.Get("mainForm_lblIntMinTemp"), (TC / 10).ToString("0.0", CultureInfo.InvariantCulture));
+            AddNodeItem(ref temperaturesNode, "temperatureItem", LocalizedStrings.Get("mainForm_lblMaxExtTemp"), (maxExtTemp / 10).ToString("0.0", CultureInfo.InvariantCulture));
+            AddNodeItem(ref temperaturesNode, "temperatureItem", LocalizedStrings.Get("mainForm_lblIntMinTemp"), (minIntTemp / 10).ToString("0.0", CultureInfo.InvariantCulture));
 
             XmlNode operationTimesNode = xmlDoc.CreateNode(XmlNodeType.Element, "operatingTimes", "");
             rootNode.AppendChild(operationTimesNode);
