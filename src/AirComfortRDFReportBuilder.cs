@@ -139,7 +139,7 @@ namespace NorvoLix
 				header[RDF_HEADER_FLAGS + 0] = (byte)((_Flags & (uint)AirComfortRDFReportFlags.SituationF) == 0x00 ? 0x00 : 0x01);
 				header[RDF_HEADER_FLAGS + 1] = (byte)((_Flags & (uint)AirComfortRDFReportFlags.SituationT) == 0x00 ? 0x00 : 0x01);
 				header[RDF_HEADER_FLAGS + 2] = (byte)((_Flags & (uint)AirComfortRDFReportFlags.SituationS) == 0x00 ? 0x00 : 0x01);
-				header[RDF_HEADER_FLAGS + 3] = (byte)(0x00);
+				header[RDF_HEADER_FLAGS + 3] = 0x00;
 
 				// The strings are written as ASCII at fixed offsets with no length prefix, cut to
 				// their field length. Characters outside ASCII become '?'.
@@ -202,9 +202,9 @@ namespace NorvoLix
 					// decodifica parametri
 					parameter = 0x00;
 					// Only the exact value 1 sets a flag, which matches what Serialize writes.
-					parameter |= (uint)((header[RDF_HEADER_FLAGS + 0] == 0x01) ? (uint)AirComfortRDFReportFlags.SituationF : 0x00);
-					parameter |= (uint)((header[RDF_HEADER_FLAGS + 1] == 0x01) ? (uint)AirComfortRDFReportFlags.SituationT : 0x00);
-					parameter |= (uint)((header[RDF_HEADER_FLAGS + 2] == 0x01) ? (uint)AirComfortRDFReportFlags.SituationS : 0x00);
+					parameter |= (header[RDF_HEADER_FLAGS + 0] == 0x01) ? (uint)AirComfortRDFReportFlags.SituationF : 0x00;
+					parameter |= (header[RDF_HEADER_FLAGS + 1] == 0x01) ? (uint)AirComfortRDFReportFlags.SituationT : 0x00;
+					parameter |= (header[RDF_HEADER_FLAGS + 2] == 0x01) ? (uint)AirComfortRDFReportFlags.SituationS : 0x00;
 
 					customer = Encoding.ASCII.GetString(header, RDF_HEADER_CUSTOMER, RDF_HEADER_CUSTOMER_LENGTH);
 					serialNumber = Encoding.ASCII.GetString(header, RDF_HEADER_SERIALN, RDF_HEADER_SERIALN_LENGTH);

@@ -120,8 +120,8 @@ namespace NorvoLix
             //operatingTimeItem
             node = doc.CreateNode(XmlNodeType.Element, "operatingTimes", "");
             root.AppendChild(node);
-            float tOnCompressor = (long)_Director.OperationTimes["AIR_COMPOPTIME"].Val;
-            float tOnUnit = (long)_Director.OperationTimes["AIR_IFANOPTIME"].Val;
+            float tOnCompressor = _Director.OperationTimes["AIR_COMPOPTIME"].Val;
+            float tOnUnit = _Director.OperationTimes["AIR_IFANOPTIME"].Val;
             float tUtilization = 0;
             // check "unita in funzione";
             if (_Director.Parameters["AIR_REGMODE"].Val == 0)

@@ -98,8 +98,7 @@ namespace NorvoLix
         {
             var s = AsciiHexSingle(c1);
             s <<= 4;
-            var x = AsciiHexSingle(c2);
-            s |= x;
+            s |= AsciiHexSingle(c2);
             return s;
         }
         /// <summary>
@@ -180,7 +179,7 @@ namespace NorvoLix
             short v;
             // Index and count are single characters, so '0'+12 ('<') stands for index 12.
             var index = (ushort)(s[3] - '0');
-            var len = (int)(s[4] - '0');
+            var len = s[4] - '0';
             var c = (char)s[2];
             switch (c)
             {
@@ -1238,14 +1237,14 @@ namespace NorvoLix
             /// </summary>
             public BD_CAREL(BD_CAREL src)
             {
-                sh_interi = (short[])src.sh_interi.ToArray();
-                sh_analogici = (short[])src.sh_analogici.ToArray();
-                sh_digitali = (short[])src.sh_digitali.ToArray();
-                sh_digitali_bit = (short[])src.sh_digitali_bit.ToArray();
-                bool_interi = (bool[])src.bool_interi.ToArray();
-                bool_analogici = (bool[])src.bool_analogici.ToArray();
-                bool_digitali = (bool[])src.bool_digitali.ToArray();
-                bool_digitali_bit = (bool[])src.bool_digitali_bit.ToArray();
+                sh_interi = src.sh_interi.ToArray();
+                sh_analogici = src.sh_analogici.ToArray();
+                sh_digitali = src.sh_digitali.ToArray();
+                sh_digitali_bit = src.sh_digitali_bit.ToArray();
+                bool_interi = src.bool_interi.ToArray();
+                bool_analogici = src.bool_analogici.ToArray();
+                bool_digitali = src.bool_digitali.ToArray();
+                bool_digitali_bit = src.bool_digitali_bit.ToArray();
                 sh_versione = src.sh_versione;
                 sh_macchina = src.sh_macchina;
                 bool_ver_mac = src.bool_ver_mac;

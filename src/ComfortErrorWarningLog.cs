@@ -67,7 +67,7 @@ namespace NorvoLix
             for (; endCountIndex < rawLogItemsCollection.Count; endCountIndex++)
             {
                 itemStructure = rawLogItemsCollection[endCountIndex];
-                if ((itemStructure.SystemCode == (UInt32)0xFF) && (itemStructure.TimeFromOrigin == (UInt32)0xFFFF) && (endCountIndex < itemsCollectionCount))
+                if ((itemStructure.SystemCode == 0xFF) && (itemStructure.TimeFromOrigin == 0xFFFF) && (endCountIndex < itemsCollectionCount))
                 {
                     /* Trovato aggregati timestamp fine log */
 
@@ -97,8 +97,8 @@ namespace NorvoLix
             masterTimeInMilliseconds = (ulong)(rawLogItemsCollection.MasterTime - DateTime.MinValue).TotalMilliseconds;
             // Stops at the end marker or after 270 entries, so a log without a marker cannot cycle
             // for ever through the wrap below.
-            for (bufferCounter = 1; (((itemStructure.SystemCode != (UInt32)0xff) ||
-                                      (itemStructure.TimeFromOrigin != (UInt32)0xffff)) &&
+            for (bufferCounter = 1; (((itemStructure.SystemCode != 0xff) ||
+                                      (itemStructure.TimeFromOrigin != 0xffff)) &&
                                       (bufferCounter <= maxBufferSize));
                                       bufferCounter++)
             {
@@ -111,16 +111,16 @@ namespace NorvoLix
                 // Code 0x15 entries are not listed; their gap is added to the pending one.
                 // Example: MasterTime 12:00, TimeFromStartup 30, first entry gap 10, then a 0x15
                 // entry with gap 5, then another event: events at 11:30 and 11:15.
-                if ((UInt32)0x15 != itemStructure.SystemCode)
+                if (0x15 != itemStructure.SystemCode)
                 {
                     /* EventTimestamp = (DeviceStartTime) - (time from startup) */
 
-                    masterTimeInMilliseconds -= timeFromStartupInMinutes * (ulong)60000;
+                    masterTimeInMilliseconds -= timeFromStartupInMinutes * 60000;
 
                     DateTime itemCurrentTime = DateTime.MinValue.AddMilliseconds(masterTimeInMilliseconds);
 
                     // Raw code 0xFF is listed as 0.
-                    UInt32 itemCode = (UInt32)((itemStructure.SystemCode == 0xff) ? 0 : itemStructure.SystemCode);
+                    UInt32 itemCode = (itemStructure.SystemCode == 0xff) ? 0 : itemStructure.SystemCode;
 
                     // This entry's gap dates the next, older event, so it must be read after the
                     // subtraction above.
@@ -163,12 +163,12 @@ namespace NorvoLix
             {
                 itemStructure = rawLogItemsCollection[i];
 
-                if ((UInt32)0x15 != itemStructure.SystemCode)
+                if (0x15 != itemStructure.SystemCode)
                 {
                     /* EventTimestamp = (DeviceStartTime) - (time from startup) */
-                    masterTimeInMilliseconds -= timeFromStartupInMinutes * (ulong)60000;
+                    masterTimeInMilliseconds -= timeFromStartupInMinutes * 60000;
                     DateTime logCurrentTime = DateTime.MinValue.AddMilliseconds(masterTimeInMilliseconds);
-                    UInt32 logCode = (UInt32)((itemStructure.SystemCode == 0xff) ? 0 : itemStructure.SystemCode);
+                    UInt32 logCode = (itemStructure.SystemCode == 0xff) ? 0 : itemStructure.SystemCode;
                     timeFromStartupInMinutes = itemStructure.TimeFromOrigin;
 
                     ComfortErrorWarningItem logItem = new ComfortErrorWarningItem(logCode, logCurrentTime, timeFromStartupInMinutes);

@@ -394,14 +394,14 @@ namespace NorvoLix
             byte[] Answer = null;
             // Succeeds only when the send succeeds and the first reply byte is ACK.
             enSendRC rc = SendCarel(bytesToSend, ref Answer, 1000, 1, 0, false, false);
-            if (rc == enSendRC.SEND_CAR_OK && System.Convert.ToInt32(Answer[0]) == ((int)C_ACK))
+            if (rc == enSendRC.SEND_CAR_OK && System.Convert.ToInt32(Answer[0]) == C_ACK)
                 return true;
             else
                 return false;
         }
         private bool SendAckCommand()
         {
-            byte[] bytesToSend = { (int)C_ACK };
+            byte[] bytesToSend = { C_ACK };
             byte[] answer = null;
             // A timeout of 0 means this send does not wait for a reply.
             return (enSendRC.SEND_CAR_OK == SendCarel(bytesToSend, ref answer, 0, 0, 0, false, false));
@@ -411,7 +411,7 @@ namespace NorvoLix
             byte[] bytesToSend = { 0x02, 0x31, 0x50, 0x34, 0x35, 0x34, 0x3E, 0x34, 0x34, 0x03 };
             byte[] Answer = null;
             enSendRC rc = SendCarel(bytesToSend, ref Answer, 1000, 1, 0, false, false);
-            if (rc == enSendRC.SEND_CAR_OK && System.Convert.ToInt32(Answer[0]) == ((int)C_ACK))
+            if (rc == enSendRC.SEND_CAR_OK && System.Convert.ToInt32(Answer[0]) == C_ACK)
                 return true;
 
             return false;
@@ -508,7 +508,7 @@ namespace NorvoLix
                     {
                         // The short is masked to 16 bits, so -1 is stored as 65535 rather than
                         // sign-extended.
-                        item.Value.Val = (uint)(((int)val) & 0xFFFF);
+                        item.Value.Val = (uint)(val & 0xFFFF);
                         int index = keys.FindIndex(x => x == item.Key);
                         if (index >= 0)
                         {
@@ -1487,19 +1487,16 @@ namespace NorvoLix
         }
         public void AddDownLoadAllCommand(string serialPortName)
         {
-            DeviceProtocolCommand cmd = new DeviceProtocolCommand(DeviceProtocolCommand.enCommand.DOWNLOADALL);
-            AddCommand(cmd);
+            AddCommand(new DeviceProtocolCommand(DeviceProtocolCommand.enCommand.DOWNLOADALL));
 
         }
         public void AddDeleteCommand(bool stats, bool history, bool temperatures)
         {
-            DeviceProtocolCommand_ClearHistory cmd = new DeviceProtocolCommand_ClearHistory(stats, history, temperatures);
-            AddCommand(cmd);
+            AddCommand(new DeviceProtocolCommand_ClearHistory(stats, history, temperatures));
         }
         public void AddWriteParametersCommand(DeviceDataEntryList paramertersToWrite)
         {
-            DeviceProtocolCommand_UploadParameters cmd = new DeviceProtocolCommand_UploadParameters(paramertersToWrite);
-            AddCommand(cmd);
+            AddCommand(new DeviceProtocolCommand_UploadParameters(paramertersToWrite));
         }
         public void AddReadParametersCommand()
         {

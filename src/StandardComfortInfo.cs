@@ -222,7 +222,7 @@ namespace NorvoLix
 				// Only NormallyOff sets the bit. NormallyOn and any other value leave bit 6
 				// cleared.
 				if ((int)value > 0 && value == enAlarmRelay.NormallyOff)
-					val |= (uint)64;
+					val |= 64;
 				Parameters["STD_OPTIONS"].Val = val;
 			}
 		}	// AlarmRelay
@@ -630,7 +630,7 @@ namespace NorvoLix
 			retValue[1] = (double)((short)Edit_Temperatures[(int)enTemperature.MinInTemperature].Val) / 10.0d;
 			// A raw minimum indoor reading of 900 (90.0) is treated as "no value" and returned as
 			// NaN.
-			if (retValue[1] == (double)(90))
+			if (retValue[1] == 90)
 				retValue[1] = double.NaN;
 			return retValue;
 		}	// RefreshAll

@@ -36,10 +36,10 @@ namespace NorvoLix
             try
             {
                 // Raw readings are in tenths, so 253 prints as 25.3 with invariant culture.
-                double dS1 = (((UInt32)item["STD_SENSOR1"].Value) / 10.0);
-                double dS2 = (((UInt32)item["STD_SENSOR2"].Value) / 10.0);
-                double dS3 = (((UInt32)item["STD_SENSOR3"].Value) / 10.0);
-                double dS4 = (((UInt32)item["STD_SENSOR4"].Value) / 10.0);
+                double dS1 = (item["STD_SENSOR1"].Value / 10.0);
+                double dS2 = (item["STD_SENSOR2"].Value / 10.0);
+                double dS3 = (item["STD_SENSOR3"].Value / 10.0);
+                double dS4 = (item["STD_SENSOR4"].Value / 10.0);
                 int iERR1 = item["STD_SENSOR1_ERROR"].Value == 1 ? 1 : 0;
                 int iERR2 = item["STD_SENSOR2_ERROR"].Value == 1 ? 1 : 0;
                 int iERR3 = item["STD_SENSOR3_ERROR"].Value == 1 ? 1 : 0;

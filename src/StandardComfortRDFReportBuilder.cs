@@ -34,10 +34,10 @@ namespace NorvoLix
             pkt.iDate = ts.Date;
             // Stored as the reading divided by ten; GetNextItem multiplies back, so 253 is kept as
             // 25.3 and returns as 253.
-            pkt.dS1 = (((UInt32)item["STD_SENSOR1"].Value) / 10.0);
-            pkt.dS2 = (((UInt32)item["STD_SENSOR2"].Value) / 10.0);
-            pkt.dS3 = (((UInt32)item["STD_SENSOR3"].Value) / 10.0);
-            pkt.dS4 = (((UInt32)item["STD_SENSOR4"].Value) / 10.0);
+            pkt.dS1 = (item["STD_SENSOR1"].Value / 10.0);
+            pkt.dS2 = (item["STD_SENSOR2"].Value / 10.0);
+            pkt.dS3 = (item["STD_SENSOR3"].Value / 10.0);
+            pkt.dS4 = (item["STD_SENSOR4"].Value / 10.0);
             // Situations are reduced to 0 or 1 on write.
             pkt.iSitF = item["STD_SITUATION_F"].Value == 0 ? 0 : 1;
             pkt.iSitT = item["STD_SITUATION_T"].Value == 0 ? 0 : 1;

@@ -32,10 +32,10 @@ namespace NorvoLix
         {
             if (_Fw == null) return;
 
-            double dS1 = (((UInt32)item["STD_SENSOR1"].Value) / 10.0);
-            double dS2 = (((UInt32)item["STD_SENSOR2"].Value) / 10.0);
-            double dS3 = (((UInt32)item["STD_SENSOR3"].Value) / 10.0);
-            double dS4 = (((UInt32)item["STD_SENSOR4"].Value) / 10.0);
+            double dS1 = (item["STD_SENSOR1"].Value / 10.0);
+            double dS2 = (item["STD_SENSOR2"].Value / 10.0);
+            double dS3 = (item["STD_SENSOR3"].Value / 10.0);
+            double dS4 = (item["STD_SENSOR4"].Value / 10.0);
             int iERR1 = item["STD_SENSOR1_ERROR"].Value == 1 ? 1 : 0;
             bool bERR2 = item["STD_SENSOR2_ERROR"].Value == 1 ? true : false;
             bool bERR3 = item["STD_SENSOR3_ERROR"].Value == 1 ? true : false;

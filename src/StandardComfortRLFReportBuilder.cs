@@ -259,8 +259,8 @@ namespace NorvoLix
                 {
                     if (rlfBuffer.log_Errors_Array[i].uc_SystemCode > 0)
                     {
-                        temp_ul = (ulong)(rlfBuffer.log_Errors_Array[i].us_SCDelay);
-                        errorItemsCollection.Add((UInt32)(rlfBuffer.log_Errors_Array[i].uc_SystemCode), temp_ul);
+                        temp_ul = rlfBuffer.log_Errors_Array[i].us_SCDelay;
+                        errorItemsCollection.Add(rlfBuffer.log_Errors_Array[i].uc_SystemCode, temp_ul);
                     }
                 }
                 _DeviceProtocolIstance.ErrorWarningLog.FillItemsCollectionFromReload(errorItemsCollection);
