@@ -285,9 +285,9 @@ namespace NorvoLix
 		// Metodo di modifica delle lingue visualizzate in maschera
 		private void ChangeLanguage()
 		{
-			// The loop stops before the integer 20, and every value it reaches must be a key of
+			// The loop stops before NumOf, and every value it reaches must be a key of
 			// _SignalligCbs.
-			for (DeviceInfo.enSignaling i = DeviceInfo.enSignaling.A1; (int)i < 20; i++)
+			for (DeviceInfo.enSignaling i = DeviceInfo.enSignaling.A1; i < DeviceInfo.enSignaling.NumOf; i++)
 			{
 				if (this._SignalligCbs[i].Enabled)
 				{
@@ -307,7 +307,7 @@ namespace NorvoLix
 			// Item position equals the enum value. RefreshParameters selects by (int)mode and
 			// GetCurrentParametersValues casts SelectedIndex back, so the entries must stay in
 			// this order.
-			for (DeviceInfo.enSignalingMode i = DeviceInfo.enSignalingMode.DisplayOnly; (int)i < 4; i++)
+			for (DeviceInfo.enSignalingMode i = DeviceInfo.enSignalingMode.DisplayOnly; i < DeviceInfo.enSignalingMode.NumOf; i++)
 			{
 				string _str = LocalizedStrings.Get("SignalingMode." + i.ToString());
 				if (String.IsNullOrEmpty(_str)) {
@@ -321,7 +321,7 @@ namespace NorvoLix
 		private void ChangeLanguage_InternalFanFeature()
 		{
 			this.cbInternalFanFeature.Items.Clear();
-			for (DeviceInfo.enInternalFanFeature i = DeviceInfo.enInternalFanFeature.Standard; (int)i < 2; i++)
+			for (DeviceInfo.enInternalFanFeature i = DeviceInfo.enInternalFanFeature.Standard; i < DeviceInfo.enInternalFanFeature.NumOf; i++)
 			{
 				string _str = LocalizedStrings.Get("InternalFanFeature." + i.ToString());
 				if (String.IsNullOrEmpty(_str)) {
@@ -337,7 +337,7 @@ namespace NorvoLix
 		private void ChangeLanguage_LanSynchronization()
 		{
 			this.cbLanSynchronization.Items.Clear();
-			for (DeviceInfo.enLanSynchronization i = DeviceInfo.enLanSynchronization.Enabled; (int)i < 2; i++)
+			for (DeviceInfo.enLanSynchronization i = DeviceInfo.enLanSynchronization.Enabled; i < DeviceInfo.enLanSynchronization.NumOf; i++)
 			{
 				string _str = LocalizedStrings.Get("LanSynchronization." + i.ToString());
 				if (String.IsNullOrEmpty(_str)) {
@@ -366,7 +366,7 @@ namespace NorvoLix
 		private void ChangeLanguage_StandBy()
 		{
 			this.cbStandBy.Items.Clear();
-			for (DeviceInfo.enStandBy i = DeviceInfo.enStandBy.Disabled; (int)i < 2; i++)
+			for (DeviceInfo.enStandBy i = DeviceInfo.enStandBy.Disabled; i < DeviceInfo.enStandBy.NumOf; i++)
 			{
 				string _str = LocalizedStrings.Get("StandBy." + i.ToString());
 				if (String.IsNullOrEmpty(_str)) {
@@ -512,7 +512,7 @@ namespace NorvoLix
 				this.cbAddress.SelectedIndex = this._CurrentInfo.MsAddress = this._OriginalInfo.MsAddress;
 			}
 			
-			for (DeviceInfo.enSignaling i = DeviceInfo.enSignaling.A1; (int)i < 20; i++)
+			for (DeviceInfo.enSignaling i = DeviceInfo.enSignaling.A1; i < DeviceInfo.enSignaling.NumOf; i++)
 			{
 				if (this._CurrentInfo[i] != this._OriginalInfo[i] || force)
 				{
@@ -592,7 +592,7 @@ namespace NorvoLix
 				this._CurrentInfo.MsAddress = Convert.ToInt32(this.cbAddress.Items[this.cbAddress.SelectedIndex]);
 			}
 			
-			for (DeviceInfo.enSignaling i = DeviceInfo.enSignaling.A1; (int)i < 20; i++)
+			for (DeviceInfo.enSignaling i = DeviceInfo.enSignaling.A1; i < DeviceInfo.enSignaling.NumOf; i++)
 			{
 				// Disabled or unselected alarm combos leave the copy's value untouched.
 				if (this._SignalligCbs[i].Enabled && this._SignalligCbs[i].SelectedIndex != -1)

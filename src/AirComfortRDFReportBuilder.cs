@@ -38,8 +38,7 @@ namespace NorvoLix
 		const int RDF_HEADER_UNIT = RDF_HEADER_SERIALN + RDF_HEADER_SERIALN_LENGTH;
 
 		/// <summary>
-		/// This must equal 12 + 3 * 64. Reload reads the same count as a literal, so both must
-		/// change together.
+		/// This must equal 12 + 3 * 64.
 		/// </summary>
 		const int RDF_HEADER_LENGTH = 204; // 12 + RDF_HEADER_CUSTOMER_LENGTH + RDF_HEADER_SERIALN_LENGTH + RDF_HEADER_UNIT_LENGTH
 
@@ -189,7 +188,7 @@ namespace NorvoLix
 			try
 			{
 				_Fr = new BinaryReader(File.OpenRead(_FileName));
-				byte[] header = _Fr.ReadBytes(204);
+				byte[] header = _Fr.ReadBytes(RDF_HEADER_LENGTH);
 				if (header[0] == RDF_HEADER_MAGIC1 &&
 					header[1] == RDF_HEADER_MAGIC2 &&
 					header[2] == RDF_HEADER_MAGIC3 &&

@@ -390,7 +390,7 @@ namespace NorvoLix
         private bool SendConnectCommand()
         {
 
-            byte[] bytesToSend = { 0x02, 0x26, 0x50, 0x35, 0x33, 0x35, 0x30, 0x34, 0x33, 0x03 };
+            byte[] bytesToSend = { C_STX, 0x26, 0x50, 0x35, 0x33, 0x35, 0x30, 0x34, 0x33, C_ETX };
             byte[] Answer = null;
             // Succeeds only when the send succeeds and the first reply byte is ACK.
             enSendRC rc = SendCarel(bytesToSend, ref Answer, 1000, 1, 0, false, false);
@@ -408,7 +408,7 @@ namespace NorvoLix
         }
         private bool SendDisconnectCommand()
         {
-            byte[] bytesToSend = { 0x02, 0x31, 0x50, 0x34, 0x35, 0x34, 0x3E, 0x34, 0x34, 0x03 };
+            byte[] bytesToSend = { C_STX, 0x31, 0x50, 0x34, 0x35, 0x34, 0x3E, 0x34, 0x34, C_ETX };
             byte[] Answer = null;
             enSendRC rc = SendCarel(bytesToSend, ref Answer, 1000, 1, 0, false, false);
             if (rc == enSendRC.SEND_CAR_OK && System.Convert.ToInt32(Answer[0]) == C_ACK)
@@ -420,7 +420,7 @@ namespace NorvoLix
         #region COLLECT
         private bool SendForce()
         {
-            byte[] bytesToSend = { 0x02, 0x31, 0x46, 0x31, 0x03 };
+            byte[] bytesToSend = { C_STX, 0x31, 0x46, 0x31, C_ETX };
             byte[] Answer = null;
             enSendRC rc = SendCarel(bytesToSend, ref Answer, 400, 4, 0, false, false);
             if (rc == enSendRC.SEND_CAR_OK)
@@ -429,7 +429,7 @@ namespace NorvoLix
         }
         private bool SendEnquire() 
         {
-            byte[] bytesToSend = { 0x05, 0x31};
+            byte[] bytesToSend = { C_ENQ, 0x31};
             byte[] Answer = null;
             enSendRC rc = SendCarel(bytesToSend, ref Answer, 500, 0, 0, false, false);
             if (rc == enSendRC.SEND_CAR_OK)
@@ -657,7 +657,7 @@ namespace NorvoLix
 
                 if (enRecRC.RECE_OK == ReceiveCarel(out answer))
                 {
-                    if (answer[0] == 0x05 && answer[1] == 0x26)
+                    if (answer[0] == C_ENQ && answer[1] == 0x26)
                     {
                         //Solo quando è sicuro di aver ricevuto i valori per la connessione
                         //tenta la connessione
