@@ -221,7 +221,8 @@ namespace NorvoLix
 
         /// <summary>
         /// The abstract indexer is called from this constructor, so a subclass override runs before
-        /// the subclass's own constructor body has executed. Every signaling starts as DisableCode.
+        /// the subclass's own constructor body has executed. Parameters is still null here, so the
+        /// setters return at once and these calls change nothing.
         /// </summary>
         public DeviceInfo()
         {

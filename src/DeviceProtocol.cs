@@ -214,7 +214,7 @@ namespace NorvoLix
         }
         /// <summary>
         /// Join blocks until the current command finishes. Connect or disconnect loops can take up
-        /// to 45 s, and Collect loops have no time limit.
+        /// to 45 s, and the read-back loop of ClearHistory has no time limit.
         /// </summary>
         private void StopBackgroundThread()
         {
@@ -773,8 +773,8 @@ namespace NorvoLix
             IsConnected = false;
         }
         /// <summary>
-        /// Returns false only on the 100th enquiry failure in a row. Any success resets the count
-        /// to zero.
+        /// Returns false once 100 enquiries in a row have failed, and on every failure after that.
+        /// Any success resets the count to zero.
         /// </summary>
         private bool RetriggerConnection()
         {
@@ -1033,7 +1033,7 @@ namespace NorvoLix
             foreach (KeyValuePair<string, DeviceDataEntry> pair in _Temperatures)
             {
                 // Temperature Index 2000 maps to temp[5], and 2005 to temp[10], the last position
-                // in the window. Any Index outside 2000..2005 throws and fails the command.
+                // in the window. Any Index outside 1995..2005 throws and fails the command.
                 int i = pair.Value.Index - 2000;
                 pair.Value.Val = temp[i + 5];
             }

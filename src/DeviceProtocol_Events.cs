@@ -3,7 +3,8 @@ using System;
 namespace NorvoLix
 {
     /// <summary>
-    /// ConnectFrm treats both OK and HAL_CONNECTION_ALREADY_OPENED as a successful connection.
+    /// ConnectFrm treats both HAL_CONNECTION_ESTABLISHED and HAL_CONNECTION_ALREADY_OPENED as a
+    /// successful connection.
     /// </summary>
     public class ConnectResultArg : EventArgs
     {

@@ -106,8 +106,9 @@ namespace NorvoLix.Tests
         }
 
         /// <summary>
-        /// The address items are the addresses, the signalling combos hold the four modes, and the
-        /// rows the model has no parameter for are disabled and shown empty.
+        /// The address items are the addresses, the signalling combos hold the three modes offered
+        /// while the system code option is off, and the rows the model has no parameter for are
+        /// disabled and shown empty.
         /// </summary>
         [Theory]
         [InlineData("air")]

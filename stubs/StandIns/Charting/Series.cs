@@ -94,7 +94,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
     }
 
-    // The chart draws its legend as one centred row along the bottom, where ChartFrm docks it.
+    // The chart draws its legend as centred rows along the bottom, where ChartFrm docks it.
     public class Legend : ChartNamedElement
     {
         public StringAlignment Alignment { get; set; }
